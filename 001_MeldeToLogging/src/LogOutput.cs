@@ -128,9 +128,9 @@ namespace MeldeTo.Logging
         public FileLogOutput(string directory, string filename)
         {
             isOpen = false;
-            // The directory is normalised to a single trailing backslash so file names can be
+            // The directory is normalised to a single trailing separator so file names can be
             // appended to it.
-            this.directory = directory.TrimEnd(new char[] { '\\' }) + @"\";
+            this.directory = directory.TrimEnd(new char[] { '\\', '/' }) + System.IO.Path.DirectorySeparatorChar;
             this.filename = filename;
             // An empty file name selects daily files named LOG plus the current date in yyyyMMdd
             // form, for example LOG20240131.txt.

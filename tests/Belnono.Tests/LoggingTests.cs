@@ -1,0 +1,177 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
+using System.Threading;
+using MeldeTo.Logging;
+using Xunit;
+
+namespace Belnono.Tests
+{
+    public class LoggingTests : IDisposable
+    {
+        static readonly string NL = Environment.NewLine;
+        readonly string dir = Path.Combine(Path.GetTempPath(), "meldeto-" + Guid.NewGuid().ToString("N"));
+
+        // Records what the logger hands an output ("|" marks a line break) and whether it was disposed.
+        class Probe : LogOutput
+        {
+            public readonly List<string> Got = new List<string>();
+            public bool Disposed;
+
+            public override void Append(LogEntry entry)
+            {
+                Got.Add(entry.ToString());
+            }
+
+            public override void AppendLine(LogEntry entry)
+            {
+                Got.Add(entry + "|");
+            }
+
+            public override void Dispose()
+            {
+                Disposed = true;
+            }
+        }
+
+        public void Dispose()
+        {
+            if (Directory.Exists(dir))
+            {
+                Directory.Delete(dir, true);
+            }
+        }
+
+        static string Unstamp(string text)
+        {
+            return Regex.Replace(text, @"^\[\d{4}/\d\d/\d\d \d\d:\d\d:\d\d\.\d{3}\] ", "[S] ", RegexOptions.Multiline);
+        }
+
+        static string[] Texts(ListLogOutput list)
+        {
+            return list.GetLog(false).Select(e => e.ToString()).ToArray();
+        }
+
+        [Fact]
+        public void J1_LoggerHandsEntriesInOrderToEveryOutputAndDisposeWaits()
+        {
+            Logger logger = Logger.CreateLogger();
+            Probe first = new Probe(), second = new Probe(), removed = new Probe();
+            logger.AddLogOutput(first);
+            logger.AddLogOutput(removed);
+            logger.AddLogOutput(second);
+            logger.RemoveLogOutput(removed);
+            logger.Information("info");
+            logger.Warning("warn");
+            logger.Error("err", new InvalidOperationException("boom"));
+            logger.Fatal("fatal", null);
+            logger.AddFormat("{0}+{1}", 1, 2);
+            logger.Log(new Text("entry"));
+            logger.Append("part");
+            logger.Append(new Information("more"));
+            logger.AppendLine("text");
+            logger.AppendLine(new BlankLine());
+            for (int i = 0; i < 200; i++)
+            {
+                logger.AppendLine(i.ToString());
+            }
+            // No wait before Dispose: it must let the worker empty the queue first.
+            logger.Dispose();
+            string[] expected = new[] { "(Info) info|", "(Warning) warn|", "(Error) err" + NL + "System.InvalidOperationException: boom|",
+                "(FATAL ERROR) fatal|", "(Info) 1+2|", "entry|", "part", "(Info) more", "text|", NL + "|" }
+                .Concat(Enumerable.Range(0, 200).Select(i => i + "|")).ToArray();
+            Assert.Equal(expected, first.Got);
+            Assert.Equal(expected, second.Got);
+            Assert.Empty(removed.Got);
+            Assert.True(first.Disposed && second.Disposed && !removed.Disposed);
+        }
+
+        [Fact]
+        public void J2_ConsoleLogOutputWritesWithOrWithoutLineBreak()
+        {
+            TextWriter original = Console.Out;
+            StringWriter captured = new StringWriter();
+            Console.SetOut(captured);
+            try
+            {
+                ConsoleLogOutput console = new ConsoleLogOutput();
+                console.Append(new Information("a"));
+                console.Append("b");
+                console.AppendLine(new Warning("c", null));
+                console.AppendLine("d");
+                // Not disposed: Dispose calls Console.Clear, which acts on the real terminal only (on Linux it does
+                // nothing when stdout is redirected) and never on Console.Out's writer, so there is nothing to check.
+            }
+            finally
+            {
+                Console.SetOut(original);
+            }
+            Assert.Equal("(Info) ab(Warning) c" + NL + "d" + NL, captured.ToString());
+        }
+
+        [Fact]
+        public void J3_FileLogOutputWritesDailyFileInGivenFolder()
+        {
+            Logger logger = Logger.CreateLogger();
+            logger.AddLogOutput(new FileLogOutput(Path.Combine(dir, "logs")));
+            logger.Information("started");
+            logger.Error("failed", new Exception("boom"));
+            // Logger.Dispose waits for its queue, then FileLogOutput.Dispose waits for its own and closes the file.
+            logger.Dispose();
+            string[] lines = File.ReadAllLines(Path.Combine(dir, "logs", "LOG" + DateTime.Now.ToString("yyyyMMdd") + ".txt"));
+            Assert.Equal(new[] { "[S] (Info) started", "[S] (Error) failed", "System.Exception: boom" }, lines.Select(l => Unstamp(l).Trim()));
+        }
+
+        [Theory]
+        [InlineData(true, "[S]   goon")]
+        [InlineData(false, "[S]   go  on ")]
+        public void FileLogOutputStampsOnlyNewLinesIndentsWrapsKeepsBlankLinesAndTrims(bool trim, string firstLine)
+        {
+            FileLogOutput file = new FileLogOutput(dir + "/", "named.log");
+            file.TrimEntries = trim;
+            // Trimming covers the stamped text as a whole, so a message's leading spaces stay after the stamp.
+            file.Append(new Text("  go "));
+            // A continued line carries only the bare message: no stamp, prefix or exception.
+            file.AppendLine(new Warning(" on ", new Exception("hidden")));
+            file.AppendLine(new BlankLine());
+            file.AppendLine(new Information("a\r\nb"));
+            file.Dispose();
+            string indent = new string(' ', "[2024/01/31 09:05:07.042] (Info) ".Length);
+            string expected = firstLine + NL + NL + "[S] (Info) a\r\n" + indent + "b" + NL;
+            Assert.Equal(expected, Unstamp(File.ReadAllText(Path.Combine(dir, "named.log"))));
+        }
+
+        [Fact]
+        public void J4_ListLogOutputKeepsCapacityJoinsAndHandsBackTheLog()
+        {
+            Logger logger = Logger.CreateLogger();
+            ListLogOutput list = new ListLogOutput(2);
+            logger.AddLogOutput(list);
+            logger.Information("one");
+            logger.Warning("two");
+            logger.Append(" more");
+            logger.AppendLine("three");
+            Assert.True(SpinWait.SpinUntil(() => Texts(list).LastOrDefault() == "three", 5000));
+            Assert.Equal(new[] { "(Warning) two more", "three" }, Texts(list));
+            Assert.Equal(2, list.GetLog().Length);
+            Assert.Empty(list.GetLog(false));
+            logger.Dispose();
+        }
+
+        [Fact]
+        public void ListLogOutputJoinsOnlyTextAndTrimsToCapacityOnlyOnLines()
+        {
+            ListLogOutput list = new ListLogOutput(2);
+            list.Append("lone");
+            list.AppendLine(new BlankLine());
+            list.Append("after");
+            list.Append(" blank");
+            // Partial entries that cannot be joined are kept as items beyond Capacity.
+            Assert.Equal(new[] { "lone", NL, "after blank" }, Texts(list));
+            list.AppendLine("last");
+            Assert.Equal(new[] { "after blank", "last" }, Texts(list));
+        }
+    }
+}
