@@ -3,15 +3,6 @@ using Newtonsoft.Json;
 
 namespace Belnono
 {
-    public enum BelnonoApiAuthenticationResultCode
-    {
-        Fail,
-        Success,
-        Failed,
-        CertificateValidationFailed
-    }
-
-
     /// <summary>
     /// Outcome passed to OnAuthenticateCompleted. AuthenticationToken has no JsonProperty, so it is
     /// serialized under its own name and is set only on success.

@@ -85,7 +85,7 @@ namespace Belnono
             BelnonoApp = belnonoApp;
 
             if (String.IsNullOrWhiteSpace(Settings.BelnonoUrl) ||
-                Settings.AuthenticationMethod == BelnonoApiAuthenticationMethod.UnInitialized)
+                Settings.AuthenticationMethod == AuthenticationMethod.Unset)
             {
                 belnonoApp.LogInfo("The app is currently uninitialized.");
                 return false;

@@ -47,7 +47,7 @@ namespace Belnono
 
             foreach (var pair in pairs)
             {
-                var splittedPair = pair.Split('=');
+                var splittedPair = pair.Split('=', 2);
 
                 result.Add(splittedPair[0], splittedPair[1]);
             }

@@ -43,7 +43,9 @@ namespace Belnono
         TotpInvalid = 3,
         BearerTokenInvalid = 4,
         InvalidSession = 5,
-        TooManySessions = 6
+        TooManySessions = 6,
+        Failed = 7,
+        CertificateValidationFailed = 8
     }
 
     public enum AuthenticationMethod
