@@ -37,7 +37,7 @@ namespace Belnono.Droid
             return app;
         }
         /// <summary>
-        /// Push initialization is skipped for anonymous authentication, so no token is registered
+        /// Push initialization is skipped while not signed in (Unset), so no token is registered
         /// until the method changes and this is called again.
         /// </summary>
         public static void InitializeFirebasePushNotificationManager()
@@ -45,7 +45,7 @@ namespace Belnono.Droid
             MainApplication app;
             // BelnonoApplication is assigned in the constructor, so calling this before
             // construction throws on a null reference.
-            if (BelnonoApplication.TryGetTarget(out app) && Settings.AuthenticationMethod != AuthenticationMethod.Anonymous)
+            if (BelnonoApplication.TryGetTarget(out app) && Settings.AuthenticationMethod != AuthenticationMethod.Unset)
             {
                 FirebasePushNotificationManager.Initialize(app, false, true, true);
             }

@@ -17,6 +17,19 @@ namespace Stubs
         public static int SdkInt { get; set; } = 33;
         public static bool DenyPermissions { get; set; }
 
+        /// <summary>The installed app's files (Assets/, Resources/, Properties/): the program's folder unless the host names another.</summary>
+        public static string PackageDirectory { get; set; } = AppContext.BaseDirectory;
+
+        /// <summary>What the stand-ins keep while this device runs (cookies, dialogs, notifications…); made anew by Reset.</summary>
+        public static ConcurrentDictionary<Type, object> Session { get; private set; } = new ConcurrentDictionary<Type, object>();
+
+        /// <summary>This start's T, made on first use.</summary>
+        public static T Kept<T>(Func<T> make)
+        {
+            lock (Session)
+                return (T)Session.GetOrAdd(typeof(T), _ => make());
+        }
+
         /// <summary>Every line the phone shows: loads, scripts, intents, dialogs, toasts, logs.</summary>
         public static event Action<string> Reported;
 
@@ -30,6 +43,8 @@ namespace Stubs
             System.IO.Directory.CreateDirectory(DataDirectory);
             SdkInt = sdkInt;
             DenyPermissions = denyPermissions;
+            PackageDirectory = AppContext.BaseDirectory;
+            Session = new ConcurrentDictionary<Type, object>();
             queue = new BlockingCollection<Action>();
         }
 
@@ -40,7 +55,19 @@ namespace Stubs
 
         public static bool IsMainThread => Thread.CurrentThread == mainThread;
 
-        public static void Post(Action action) => queue.Add(action);
+        /// <summary>Queues for the main thread; once the main loop has ended the work is dropped.</summary>
+        public static void Post(Action action) => Post(queue, action);
+
+        static void Post(BlockingCollection<Action> target, Action action)
+        {
+            try
+            {
+                target.Add(action);
+            }
+            catch (InvalidOperationException)
+            {
+            }
+        }
 
         /// <summary>Runs at once on the main thread, else queues, as Android's RunOnUiThread.</summary>
         public static void RunOnMainThread(Action action)
@@ -56,6 +83,8 @@ namespace Stubs
         {
             mainThread = Thread.CurrentThread;
             var current = queue;
+            // As on Android, an await begun on the main thread continues there.
+            SynchronizationContext.SetSynchronizationContext(new MainContext(current));
             foreach (var action in current.GetConsumingEnumerable())
             {
                 try
@@ -70,6 +99,24 @@ namespace Stubs
         }
 
         /// <summary>Ends the main loop once the queued work before it has run.</summary>
-        public static void Quit() => Post(() => queue.CompleteAdding());
+        public static void Quit()
+        {
+            var current = queue;
+            Post(current, () => current.CompleteAdding());
+        }
+
+        sealed class MainContext : SynchronizationContext
+        {
+            readonly BlockingCollection<Action> target;
+
+            public MainContext(BlockingCollection<Action> target)
+            {
+                this.target = target;
+            }
+
+            public override void Post(SendOrPostCallback callback, object state) => Phone.Post(target, () => callback(state));
+
+            public override SynchronizationContext CreateCopy() => this;
+        }
     }
 }

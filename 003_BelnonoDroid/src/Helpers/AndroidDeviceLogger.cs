@@ -85,18 +85,18 @@ namespace Belnono.Droid.Helpers
         public override void OnReceivedError(Android.Webkit.WebView view, [Android.Runtime.GeneratedEnum] Android.Webkit.ClientError errorCode, string description, string failingUrl)
         {
             pageLoadError = true;
-            WebViewLoadErrorType loadErrorType = WebViewLoadErrorType.Unknown;
+            WebViewLoadErrorType loadErrorType = WebViewLoadErrorType.Unspecified;
             if (errorCode == Android.Webkit.ClientError.HostLookup || errorCode == Android.Webkit.ClientError.Connect)
             {
-                loadErrorType = WebViewLoadErrorType.HostUnreachable;
+                loadErrorType = WebViewLoadErrorType.NoInternet;
             }
             if (errorCode == Android.Webkit.ClientError.BadUrl)
             {
-                loadErrorType = WebViewLoadErrorType.DocumentNotFound;
+                loadErrorType = WebViewLoadErrorType.BadUrl;
             }
             if (errorCode == Android.Webkit.ClientError.Timeout)
             {
-                loadErrorType = WebViewLoadErrorType.ServerError;
+                loadErrorType = WebViewLoadErrorType.Timeout;
             }
             BelnonoApp.GetBelnonoWebBrowser().OnLoadError((int)errorCode, loadErrorType);
             base.OnReceivedError(view, errorCode, description, failingUrl);

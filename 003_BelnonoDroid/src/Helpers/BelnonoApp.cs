@@ -109,7 +109,7 @@ namespace Belnono.Droid.Helpers
 				LogInfo("Belnono web app url forced to: " + forcedUrl);
 				Settings.BelnonoUrl = forcedUrl;
 				if (forcedWSMethod == "$default$")
-					Settings.WebServiceMethodToUse = WebServiceMethod.BelnonoAPI;
+					Settings.WebServiceMethodToUse = WebServiceMethod.Rest;
 			}
 
 			if (forcedWSMethod != "$default$")
@@ -267,7 +267,7 @@ namespace Belnono.Droid.Helpers
 			cookieMgr.SetAcceptCookie(true);
 			var cookieValue = "language=EN";
 			cookieMgr.SetCookie(Settings.BelnonoUrl, cookieValue);
-			if (Settings.AuthenticationMethod == AuthenticationMethod.BelnonoToken)
+			if (Settings.AuthenticationMethod == AuthenticationMethod.Belnono)
 			{
 				cookieMgr.RemoveAllCookie();
 				var cookieString = $"authToken={IdentityToken}";
