@@ -1,3 +1,4 @@
+// Stand-in for Android's launcher and the user: plays the phone for the app (the program's start).
 using System;
 using System.Collections.Generic;
 using System.Globalization;

@@ -1,3 +1,4 @@
+// Stand-in for the phone: starts the app through Host and feeds it the events read from standard input.
 using System;
 
 namespace AndroidHost

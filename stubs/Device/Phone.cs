@@ -1,3 +1,5 @@
+// Stand-in for the phone itself: its device directory, SDK level, permission answers, main thread
+// and the line-per-event channel through which the host shows what the phone shows.
 using System;
 using System.Collections.Concurrent;
 using System.IO;
