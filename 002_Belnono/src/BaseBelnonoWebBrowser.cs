@@ -647,6 +647,8 @@ namespace Belnono
                         showLog();
                     ");
                 });
+
+                return false;
             }
 
             if (url.StartsWith("belnono:authenticate:"))

@@ -71,6 +71,7 @@ namespace BelnonoServer
                 else
                     await next();
                 Console.WriteLine(context.Request.Method + " " + path + " " + context.Response.StatusCode);
+                state.Requests.Enqueue(context.Request.Method + " " + context.Features.Get<IHttpRequestFeature>().RawTarget + " " + context.Response.StatusCode);
             });
 
             app.MapGet("/api/test", () => Results.Json(new { buildVersion = typeof(Server).Assembly.GetName().Version.ToString() }));

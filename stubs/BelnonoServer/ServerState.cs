@@ -54,6 +54,9 @@ namespace BelnonoServer
 
         public List<Note> Notes { get; } = new List<Note>();
 
+        /// <summary>Each request answered, in order, as "METHOD RAW-TARGET STATUS".</summary>
+        public ConcurrentQueue<string> Requests { get; } = new ConcurrentQueue<string>();
+
         public string FilesDirectory { get; private set; }
 
         public HashSet<string> Apis { get; private set; } = new HashSet<string>(StringComparer.OrdinalIgnoreCase) { "rest", "soap3", "soap1" };

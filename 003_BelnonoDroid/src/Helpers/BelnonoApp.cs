@@ -279,8 +279,6 @@ namespace Belnono.Droid.Helpers
 
 		public override bool IsLocalUrl(string url) => url.ToLower().StartsWith(ASSETS_SOURCE.ToLower());
 
-        Android.Net.Uri storedUri;
-
 		public override void StoreFile(Stream stream, string filename, OnDownloadFileStored onDownloadFileStored)
 		{
 			Stream publicStream = null;
@@ -300,7 +298,7 @@ namespace Belnono.Droid.Helpers
 					contentValues.Put(MediaStore.IMediaColumns.MimeType, mimeType);
 					contentValues.Put(MediaStore.DownloadColumns.RelativePath, Android.OS.Environment.DirectoryDownloads);
 
-					storedUri = resolver.Insert(MediaStore.Downloads.ExternalContentUri, contentValues);
+					var storedUri = resolver.Insert(MediaStore.Downloads.ExternalContentUri, contentValues);
 
 					publicStream = resolver.OpenOutputStream(storedUri);
 
