@@ -273,7 +273,7 @@ namespace Belnono
                     LogInfo("No result to log.");
                 }
 
-                if (authenticationResult.Message != null)
+                if (authenticationResult.Message != "")
                 {
                     // Show error message.
                     BelnonoWebBrowser.ExecuteScript("$('#loginMessage').text(atob('" + System.Convert.ToBase64String(UTF8Encoding.UTF8.GetBytes(authenticationResult.Message)) + "'));");

@@ -226,7 +226,7 @@ namespace Belnono
                                 authenticateCompleted(new BelnonoApiAuthenticationResult()
                                 {
                                     Success = true,
-                                    Message = response.Content.ReadAsStringAsync().Result
+                                    AuthenticationToken = response.Content.ReadAsStringAsync().Result
                                 });
                             }
                             else

@@ -251,8 +251,7 @@ namespace Belnono
         }
 
         /// <summary>
-        /// Checks a token. On the legacy path Result is read even when Error is set; the V3 path
-        /// guards that read with a try block.
+        /// Checks a token. The V3 path guards its read of Result with a try block.
         /// </summary>
         public void ValidateToken(string token, OnValidateTokenCompleted completedEvent)
         {
@@ -267,7 +266,7 @@ namespace Belnono
                    (senderArgs, eventArgs) =>
                    {
                        if (eventArgs.Error != null)
-                           completedEvent(eventArgs.Result, eventArgs.Error.Message);
+                           completedEvent(default, eventArgs.Error.Message);
                        else
                            completedEvent(eventArgs.Result, null);
                    };
@@ -398,9 +397,8 @@ namespace Belnono
                 client.SearchCompleted +=
                     (senderArgs, eventArgs) =>
                     {
-                        // On this path Result is read even when Error is set.
                         if (eventArgs.Error != null)
-                            completedEvent(eventArgs.Result, eventArgs.Error.Message);
+                            completedEvent(default, eventArgs.Error.Message);
                         else
                             completedEvent(eventArgs.Result, null);
                     };
@@ -415,7 +413,7 @@ namespace Belnono
                 (senderArgs, eventArgs) =>
                 {
                     if (eventArgs.Error != null)
-                        completedEvent(eventArgs.Result, eventArgs.Error.Message);
+                        completedEvent(default, eventArgs.Error.Message);
                     else
                         completedEvent(eventArgs.Result, null);
                 };
@@ -437,7 +435,7 @@ namespace Belnono
                     (senderArgs, eventArgs) =>
                     {
                         if (eventArgs.Error != null)
-                            completedEvent(eventArgs.Result, eventArgs.Error.Message);
+                            completedEvent(default, eventArgs.Error.Message);
                         else
                             completedEvent(eventArgs.Result, null);
                     };
@@ -452,7 +450,7 @@ namespace Belnono
                     (senderArgs, eventArgs) =>
                     {
                         if (eventArgs.Error != null)
-                            completedEvent(eventArgs.Result, eventArgs.Error.Message);
+                            completedEvent(default, eventArgs.Error.Message);
                         else
                             completedEvent(eventArgs.Result, null);
                     };
@@ -487,7 +485,7 @@ namespace Belnono
                 (senderArgs, eventArgs) =>
                 {
                     if (eventArgs.Error != null)
-                        completedEvent(eventArgs.Result, eventArgs.Error.Message);
+                        completedEvent(default, eventArgs.Error.Message);
                     else
                         completedEvent(eventArgs.Result, null);
                 };
@@ -502,7 +500,7 @@ namespace Belnono
                 (senderArgs, eventArgs) =>
                 {
                     if (eventArgs.Error != null)
-                        completedEvent(eventArgs.Result, eventArgs.Error.Message);
+                        completedEvent(default, eventArgs.Error.Message);
                     else
                         completedEvent(eventArgs.Result, null);
                 };
@@ -527,7 +525,7 @@ namespace Belnono
                     (senderArgs, eventArgs) =>
                     {
                         if (eventArgs.Error != null)
-                            completedEvent(eventArgs.Result, eventArgs.Error.Message);
+                            completedEvent(default, eventArgs.Error.Message);
                         else
                             completedEvent(eventArgs.Result, null);
                     };
@@ -542,7 +540,7 @@ namespace Belnono
                     (senderArgs, eventArgs) =>
                     {
                         if (eventArgs.Error != null)
-                            completedEvent(eventArgs.Result, eventArgs.Error.Message);
+                            completedEvent(default, eventArgs.Error.Message);
                         else
                             completedEvent(eventArgs.Result, null);
                     };

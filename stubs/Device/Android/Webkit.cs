@@ -330,6 +330,7 @@ namespace Android.Webkit
             public string Description;
             public SslError SslError;
             public X509Certificate2 Certificate;
+            public string Text;
         }
 
         void Show(int load, string requested, Page page)
@@ -362,6 +363,8 @@ namespace Android.Webkit
             else
             {
                 Phone.Report("page", page.Url);
+                if (!string.IsNullOrEmpty(page.Text))
+                    Phone.Report("text", page.Text);
             }
             client.OnPageFinished(this, page.Url);
         }
@@ -434,11 +437,18 @@ namespace Android.Webkit
                         url = new System.Uri(new System.Uri(url), response.Headers.Location).AbsoluteUri;
                         continue;
                     }
-                    await response.Content.ReadAsByteArrayAsync();
-                    return new Page { Url = url, Certificate = certificate };
+                    var body = await response.Content.ReadAsStringAsync();
+                    return new Page { Url = url, Certificate = certificate, Text = response.Content.Headers.ContentType?.MediaType == "text/html" ? VisibleText(body) : null };
                 }
                 return Failed(url, ClientError.RedirectLoop, "TOO_MANY_REDIRECTS");
             }
+        }
+
+        /// <summary>What an HTML page shows as text: its body without scripts, styles and tags, on one line.</summary>
+        static string VisibleText(string html)
+        {
+            var body = Regex.Replace(html, @"<head\b.*?</head>|<script\b.*?</script>|<style\b.*?</style>", " ", RegexOptions.Singleline | RegexOptions.IgnoreCase);
+            return Regex.Replace(System.Net.WebUtility.HtmlDecode(Regex.Replace(body, "<[^>]*>", " ")), @"\s+", " ").Trim();
         }
 
         static Page Failed(string url, ClientError error, string netError) => new Page { Url = url, Error = error, Description = "net::ERR_" + netError };
