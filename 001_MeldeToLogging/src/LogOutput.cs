@@ -405,7 +405,7 @@ namespace MeldeTo.Logging
                 {
                     // While Capacity is zero or negative this empties the list and still adds the
                     // entry, so the list can hold one item.
-                    while (items.Count >= Capacity)
+                    while (items.Count > 0 && items.Count >= Capacity)
                     {
                         items.RemoveAt(0);
                     }

@@ -158,6 +158,13 @@ namespace Belnono.Tests
             Assert.Equal(2, list.GetLog().Length);
             Assert.Empty(list.GetLog(false));
             logger.Dispose();
+
+            // A capacity of zero keeps just the last line.
+            ListLogOutput last = new ListLogOutput(0);
+            last.AppendLine("a");
+            last.AppendLine("b");
+            last.AppendLine("c");
+            Assert.Equal(new[] { "c" }, Texts(last));
         }
 
         [Fact]
