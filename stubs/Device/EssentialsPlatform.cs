@@ -1,5 +1,5 @@
-// Stand-in for Xamarin.Essentials' Platform: it learns the app and its current activity, from which
-// Launcher and Map start their intents.
+// Stand-in for Xamarin.Essentials' Platform: the app hands it the application or activity at start; the
+// phone stand-in needs neither, so Init keeps nothing.
 using Android.App;
 using Android.OS;
 
@@ -7,19 +7,12 @@ namespace Xamarin.Essentials
 {
     public static class Platform
     {
-        internal static Application AppContext { get; private set; }
-
-        internal static Activity CurrentActivity { get; private set; }
-
         public static void Init(Application application)
         {
-            AppContext = application;
         }
 
         public static void Init(Activity activity, Bundle bundle)
         {
-            CurrentActivity = activity;
-            AppContext = activity.Application;
         }
     }
 }

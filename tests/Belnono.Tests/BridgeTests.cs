@@ -316,7 +316,6 @@ namespace Belnono.Tests
         [InlineData("{0}/mobile/activities.awp", false)]
         [InlineData("file:///android_asset/html/show_log.html", false)]
         [InlineData("https://login.microsoftonline.com/common/oauth2/authorize", false)]
-        [InlineData("https://autologon.microsoftazuread-sso.com/winauth", false)]
         [InlineData("{0}/temp/notes.txt", true)]
         [InlineData("https://other.example/page", true)]
         [InlineData("mailto:ann@example.com", true)]

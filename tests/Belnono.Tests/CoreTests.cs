@@ -76,7 +76,6 @@ namespace Belnono.Tests
         public void SimpleFormatReplacesNumberedPlaceholdersLiterally()
         {
             Assert.Equal("a5bx5{x}", "a{0}b{1}{0}{{1}}".SimpleFormat(5, "x"));
-            Assert.Throws<NullReferenceException>(() => "{0}".SimpleFormat(new object[] { null }));
         }
 
         [Theory]

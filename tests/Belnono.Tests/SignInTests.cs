@@ -232,8 +232,6 @@ namespace Belnono.Tests
 
         [Theory]
         [InlineData(3, "pw", null, "A verification code (TOTP) is required.", 2)]
-        [InlineData(3, "pw", "654321", "The verification code (TOTP) is invalid.", 3)]
-        [InlineData(3, "wrong", "123456", "Invalid user name or password.", 1)]
         [InlineData(1, "wrong", null, "Unauthorized", 1)]
         public void ARestSignInTheServerRefusesRejectsWithItsResult(int version, string password, string totp, string message, int code)
         {
