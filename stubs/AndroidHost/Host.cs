@@ -28,8 +28,9 @@ namespace AndroidHost
         }
 
         /// <summary>
-        /// [--device DIR] [--package DIR] [--sdk N] [--deny-permissions] [--send FILE]… [--extra KEY=VALUE]…
+        /// [--device DIR] [--package DIR] [--sdk N] [--deny-permissions] [--send FILE]… [--extra KEY=VALUE]… [--app PACKAGE=HANDLES]…
         /// --package names the installed app's files (Assets/, Resources/, Properties/); default: this program's folder.
+        /// --app installs another app, handling a URL scheme or an intent action.
         /// </summary>
         public static Host Launch(string[] args, Action<string> output)
         {
@@ -38,6 +39,7 @@ namespace AndroidHost
             var deny = false;
             var send = new List<string>();
             var extras = new List<string>();
+            var apps = new List<string>();
             for (var i = 0; i < args.Length; i++)
             {
                 var option = args[i];
@@ -50,6 +52,7 @@ namespace AndroidHost
                     case "--deny-permissions": deny = true; break;
                     case "--send": send.Add(Path.GetFullPath(Value())); break;
                     case "--extra": extras.Add(Value()); break;
+                    case "--app": apps.Add(Value()); break;
                     default: throw new ArgumentException("Unknown option " + option);
                 }
             }
@@ -66,6 +69,7 @@ namespace AndroidHost
             Phone.Reset(device, sdk, deny);
             if (package != null)
                 Phone.PackageDirectory = Path.GetFullPath(package);
+            Phone.Apps.AddRange(apps.Select(app => app.Split('=', 2)).Select(pair => (pair[0], pair[1])));
             Phone.Reported += output;
             var host = new Host(output);
             var intent = LaunchIntent(send, extras);

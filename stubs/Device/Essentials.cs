@@ -82,11 +82,11 @@ namespace Xamarin.Essentials
             return Task.CompletedTask;
         }
 
-        /// <summary>No app is installed on the phone, so only the browser's schemes can be opened.</summary>
+        /// <summary>The browser opens http and https; another scheme opens when an installed app handles it.</summary>
         public static Task<bool> CanOpenAsync(string uri)
         {
             var scheme = Uri.TryCreate(uri, UriKind.Absolute, out var parsed) ? parsed.Scheme : "";
-            return Task.FromResult(scheme == "http" || scheme == "https");
+            return Task.FromResult(scheme == "http" || scheme == "https" || Stubs.Phone.Apps.Any(app => app.Handles == scheme));
         }
     }
 

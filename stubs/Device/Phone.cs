@@ -2,6 +2,7 @@
 // and the line-per-event channel through which the host shows what the phone shows.
 using System;
 using System.Collections.Concurrent;
+using System.Collections.Generic;
 using System.IO;
 using System.Threading;
 
@@ -18,6 +19,9 @@ namespace Stubs
         public static string DataDirectory => Path.Combine(Directory, "data");
         public static int SdkInt { get; set; } = 33;
         public static bool DenyPermissions { get; set; }
+
+        /// <summary>The other apps installed: each package with the URL scheme or intent action it handles (none unless the host names them).</summary>
+        public static List<(string Package, string Handles)> Apps { get; private set; } = new List<(string Package, string Handles)>();
 
         /// <summary>The installed app's files (Assets/, Resources/, Properties/): the program's folder unless the host names another.</summary>
         public static string PackageDirectory { get; set; } = AppContext.BaseDirectory;
@@ -45,6 +49,7 @@ namespace Stubs
             System.IO.Directory.CreateDirectory(DataDirectory);
             SdkInt = sdkInt;
             DenyPermissions = denyPermissions;
+            Apps = new List<(string Package, string Handles)>();
             PackageDirectory = AppContext.BaseDirectory;
             Session = new ConcurrentDictionary<Type, object>();
             queue = new BlockingCollection<Action>();

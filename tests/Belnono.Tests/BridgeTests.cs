@@ -185,9 +185,9 @@ namespace Belnono.Tests
         [Fact]
         public void MapsOpenByUrlNavigationAppAddressLocationAndTheOldDestination()
         {
-            using var app = new TestApp();
+            using var app = new TestApp(new[] { "--app", "com.waze=waze" });
             app.Send(Comms("apps", "getNavAppSupport"));
-            Assert.Empty(Answer(app, "apps")["SupportedApps"]);
+            Assert.Equal(new[] { "waze" }, Answer(app, "apps")["SupportedApps"].ToObject<string[]>());
             foreach (var (data, intent) in new (object, string)[]
             {
                 (new { url = "https://maps.google.com/?q=Dam+1" }, "https://maps.google.com/?q=Dam+1"),

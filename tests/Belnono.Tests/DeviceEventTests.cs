@@ -145,13 +145,13 @@ namespace Belnono.Tests
         [Fact]
         public void TheFileInputAsksPermissionsOpensTheChooserAndHandsThePickedFile()
         {
-            using var app = new TestApp();
+            using var app = new TestApp(new[] { "--app", "com.android.camera=android.media.action.IMAGE_CAPTURE" });
             app.WaitFor(LoginMethodPage);
             var file = Path.Combine(Directory.CreateDirectory(Path.Combine(app.Device, "Download")).FullName, "notes.txt");
             File.WriteAllText(file, "notes");
             app.Send("upload");
             app.WaitFor("permission granted android.permission.READ_EXTERNAL_STORAGE,android.permission.WRITE_EXTERNAL_STORAGE,android.permission.CAMERA");
-            app.WaitFor("intent android.intent.action.CHOOSER");
+            app.WaitFor("android.intent.extra.INITIAL_INTENTS=[(android.media.action.IMAGE_CAPTURE package=com.android.camera output=file://" + app.Device + "/DCIM/Camera/belnono-camera-capture-");
             app.Send("pick " + file);
             app.WaitFor("upload [file://" + file + "]");
             app.Send("upload");

@@ -182,7 +182,7 @@ namespace Android.Content
             return this;
         }
 
-        /// <summary>ACTION DATA type=TYPE KEY=VALUE…, for the host's report.</summary>
+        /// <summary>ACTION DATA type=TYPE package=PACKAGE KEY=VALUE…, for the host's report.</summary>
         public override string ToString()
         {
             var parts = new List<string> { Action ?? "(no action)" };
@@ -190,6 +190,8 @@ namespace Android.Content
                 parts.Add(Data.ToString());
             if (Type != null)
                 parts.Add("type=" + Type);
+            if (Package != null)
+                parts.Add("package=" + Package);
             if (Extras != null)
                 parts.AddRange(Extras.Items.Select(pair => pair.Key + "=" + Show(pair.Value)));
             return string.Join(" ", parts);
@@ -357,8 +359,9 @@ namespace Android.Content.PM
 
     public sealed class PackageManager : Java.Lang.Object
     {
-        /// <summary>Other apps' activities for the intent: no other app is installed on this phone.</summary>
-        public IList<ResolveInfo> QueryIntentActivities(Intent intent, int flags) => new List<ResolveInfo>();
+        /// <summary>Other apps' activities for the intent: one for each installed app that handles its action, named after its package.</summary>
+        public IList<ResolveInfo> QueryIntentActivities(Intent intent, int flags) => Phone.Apps.Where(app => app.Handles == intent.Action)
+            .Select(app => new ResolveInfo { ActivityInfo = new ActivityInfo { PackageName = app.Package, Name = app.Package } }).ToList();
     }
 }
 
