@@ -79,9 +79,8 @@ namespace MeldeTo.Logging
 
         public override void Dispose()
         {
-            // Disposing clears the whole console window, including output not written by this
-            // logger.
-            Console.Clear();
+            // Hands on what is still buffered; the console's other output stays as it is.
+            Console.Out.Flush();
         }
     }
 
@@ -152,6 +151,9 @@ namespace MeldeTo.Logging
             abort = false;
             worklist = new List<LoggerWorkListItem>();
             workerThread = new Thread(new ThreadStart(DoLog));
+            // A background thread, so a file output that is never disposed does not keep the
+            // process alive.
+            workerThread.IsBackground = true;
             workerThread.Start();
         }
 
@@ -166,7 +168,10 @@ namespace MeldeTo.Logging
             }
             if (worklist.Count > 0)
             {
-                worklist.Clear();
+                lock (worklist)
+                {
+                    worklist.Clear();
+                }
                 Thread.Sleep(1);
             }
             abort = true;
@@ -272,6 +277,10 @@ namespace MeldeTo.Logging
                             LogEntry entry = null;
                             lock (worklist)
                             {
+                                if (worklist.Count == 0)
+                                {
+                                    break;
+                                }
                                 LoggerWorkListItem item = worklist[0];
                                 if (worklist.Count > 0)
                                 {
@@ -329,18 +338,26 @@ namespace MeldeTo.Logging
                                             byte[] byteData = new UTF8Encoding(false).GetBytes(data);
                                             fileStream.Write(byteData, 0, byteData.Length);
                                         }
-                                        // On a write failure the item stays queued and is retried
-                                        // on the next pass.
                                         worklist.Remove(item);
                                     }
-                                    catch
+                                    catch (Exception ex)
                                     {
-                                        Thread.Sleep(1);
+                                        // An entry that cannot be written is dropped, so it does not
+                                        // hold back the ones after it.
+                                        Console.WriteLine("MeldeTo: " + ex.Message);
+                                        worklist.Remove(item);
                                     }
                                 }
 
                             }
                         }
+                    }
+                    catch (Exception ex)
+                    {
+                        // The file could not be opened; the entries stay queued and a pass a
+                        // second later tries again.
+                        Console.WriteLine("MeldeTo: " + ex.Message);
+                        Thread.Sleep(1000);
                     }
                     finally
                     {
@@ -353,7 +370,7 @@ namespace MeldeTo.Logging
             }
             catch (Exception ex)
             {
-                Console.WriteLine(@"MeldeTo", ex.Message);
+                Console.WriteLine("MeldeTo: " + ex.Message);
             }
         }
         #endregion

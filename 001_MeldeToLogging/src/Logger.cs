@@ -16,8 +16,9 @@ namespace MeldeTo.Logging
             outputs = new List<LogOutput>();
             worklist = new List<LoggerWorkListItem>();
             // Each instance starts its own worker thread, which keeps polling until Dispose sets
-            // abort.
+            // abort; as a background thread it does not keep the process alive.
             workerThread = new Thread(new ThreadStart(DoLog));
+            workerThread.IsBackground = true;
             workerThread.Start();
         }
 
@@ -64,14 +65,19 @@ namespace MeldeTo.Logging
 
         public void AddLogOutput(LogOutput output)
         {
-            // The outputs list is not locked here, while the worker enumerates it under the
-            // worklist lock.
-            outputs.Add(output);
+            // Changed under the worklist lock, under which the worker enumerates it.
+            lock (worklist)
+            {
+                outputs.Add(output);
+            }
         }
 
         public void RemoveLogOutput(LogOutput output)
         {
-            outputs.Remove(output);
+            lock (worklist)
+            {
+                outputs.Remove(output);
+            }
         }
         #endregion
 
@@ -163,14 +169,20 @@ namespace MeldeTo.Logging
                         LogEntry entry = null;
                         lock (worklist)
                         {
+                            if (worklist.Count == 0)
+                            {
+                                break;
+                            }
                             LoggerWorkListItem item = worklist[0];
                             if (worklist.Count > 0)
                             {
                                 entry = item.LogEntry;
                             }
-                            try
+                            foreach (LogOutput j in outputs)
                             {
-                                foreach (LogOutput j in outputs)
+                                // An output that throws misses this entry; the others still get
+                                // it, and the item leaves the queue either way.
+                                try
                                 {
                                     if (item.AppendNewLine)
                                     {
@@ -181,14 +193,12 @@ namespace MeldeTo.Logging
                                         j.Append(entry);
                                     }
                                 }
-                                // The item leaves the queue only after every output accepted it;
-                                // if an output throws, it stays and is tried again.
-                                worklist.Remove(item);
+                                catch (Exception ex)
+                                {
+                                    Console.WriteLine("Exception while logging! Message: " + ex.Message);
+                                }
                             }
-                            catch
-                            {
-                                Thread.Sleep(1);
-                            }
+                            worklist.Remove(item);
                         }
                     }
                     Thread.Sleep(1);
@@ -216,11 +226,16 @@ namespace MeldeTo.Logging
             if (worklist.Count > 0)
             {
                 // Entries still queued after the timeout are dropped.
-                worklist.Clear();
+                lock (worklist)
+                {
+                    worklist.Clear();
+                }
                 Thread.Sleep(1);
             }
-            // Stops the worker loop; outputs are then disposed on the calling thread.
+            // Stops the worker loop and waits for it; outputs are then disposed on the calling
+            // thread.
             abort = true;
+            workerThread.Join();
             foreach (LogOutput output in outputs)
             {
                 output.Dispose();

@@ -19,8 +19,6 @@ namespace AndroidHost
                     break;
             }
             host.Quit();
-            // The app's process ends here: the logger's worker (a foreground thread) would keep it alive.
-            MeldeTo.Logging.Logger.Instance.Dispose();
             return 0;
         }
     }

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Text.RegularExpressions;
 using System.Threading;
 using MeldeTo.Logging;
@@ -36,6 +37,21 @@ namespace Belnono.Tests
             }
         }
 
+        // Fails on every line, as an output whose file has gone would.
+        class Broken : LogOutput
+        {
+            public override void AppendLine(LogEntry entry)
+            {
+                throw new IOException("gone");
+            }
+        }
+
+        // A worker that is not a background thread keeps the process alive when nothing disposes its owner.
+        static bool WorkerRunsInBackground(object owner)
+        {
+            return ((Thread)owner.GetType().GetField("workerThread", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(owner)).IsBackground;
+        }
+
         public void Dispose()
         {
             if (Directory.Exists(dir))
@@ -59,6 +75,9 @@ namespace Belnono.Tests
         {
             Logger logger = Logger.CreateLogger();
             Probe first = new Probe(), second = new Probe(), removed = new Probe();
+            Assert.True(WorkerRunsInBackground(logger));
+            // An output that throws does not hold back the entries, nor the outputs after it.
+            logger.AddLogOutput(new Broken());
             logger.AddLogOutput(first);
             logger.AddLogOutput(removed);
             logger.AddLogOutput(second);
@@ -101,8 +120,7 @@ namespace Belnono.Tests
                 console.Append("b");
                 console.AppendLine(new Warning("c", null));
                 console.AppendLine("d");
-                // Not disposed: Dispose calls Console.Clear, which acts on the real terminal only (on Linux it does
-                // nothing when stdout is redirected) and never on Console.Out's writer, so there is nothing to check.
+                console.Dispose();
             }
             finally
             {
@@ -122,6 +140,27 @@ namespace Belnono.Tests
             logger.Dispose();
             string[] lines = File.ReadAllLines(Path.Combine(dir, "logs", "LOG" + DateTime.Now.ToString("yyyyMMdd") + ".txt"));
             Assert.Equal(new[] { "[S] (Info) started", "[S] (Error) failed", "System.Exception: boom" }, lines.Select(l => Unstamp(l).Trim()));
+
+            // A file that cannot be opened yet (a folder stands in its way): the worker says so, keeps the entry and
+            // writes it once the file can be opened.
+            string blocked = Directory.CreateDirectory(Path.Combine(dir, "blocked.log")).FullName;
+            TextWriter original = Console.Out;
+            StringWriter captured = new StringWriter();
+            Console.SetOut(captured);
+            FileLogOutput file = new FileLogOutput(dir, "blocked.log");
+            try
+            {
+                Assert.True(WorkerRunsInBackground(file));
+                file.AppendLine("kept");
+                Assert.True(SpinWait.SpinUntil(() => { lock (Console.Out) return captured.ToString().Contains("Could not open log file"); }, 5000));
+                Directory.Delete(blocked);
+                file.Dispose();
+            }
+            finally
+            {
+                Console.SetOut(original);
+            }
+            Assert.Equal("[S] kept" + NL, Unstamp(File.ReadAllText(blocked)));
         }
 
         [Theory]
