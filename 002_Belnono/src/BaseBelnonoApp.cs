@@ -300,7 +300,7 @@ namespace Belnono
                 // Web address starts with a valid scheme.
                 firstTry = webAddress;
             }
-            else if (!firstTry.ToLower().StartsWith("http://") && !firstTry.ToLower().StartsWith("https://"))
+            else if (!webAddress.ToLower().StartsWith("http://") && !webAddress.ToLower().StartsWith("https://"))
             {
                 // Web address doesn't start with a valid scheme. Adding https:// will probably fix it.
                 string secondTry = "https://" + webAddress;
@@ -399,7 +399,7 @@ namespace Belnono
                 }
                 else
                 {
-                    BelnonoWebBrowser.ExecuteScript("restoreLoginMethods(); showTestingConnectionError('general.invalidAddress')");
+                    BelnonoWebBrowser.ExecuteScript("restoreLoginMethods(); showTestingConnectionError('" + CreateBase64StringMessage("general.invalidAddress") + "')");
                 }
             }
             else if (parameterCollection.ContainsKey("token"))
@@ -505,7 +505,7 @@ namespace Belnono
 
                                 string[] urlDecoded = System.Text.Encoding.UTF8.GetString(base64EncodedBytes, 0, base64EncodedBytes.Length).Split('?');
 
-                                LogInfo("Successfully scanned QR-code: " + System.Text.Encoding.UTF8.GetString(base64EncodedBytes, 0, base64EncodedBytes.Length));
+                                LogInfo("Successfully scanned QR-code: " + urlDecoded[0]);
 
                                 if (urlDecoded.Length == 2)
                                 {

@@ -496,7 +496,7 @@ namespace Belnono
                                     {
                                         if (!String.IsNullOrWhiteSpace(openMapCommand.OpenMapData.NavigationApp))
                                         {
-                                            var destination = openMapCommand.OpenMapData.Destination.Replace(" ", "%20");
+                                            var destination = Uri.EscapeDataString(openMapCommand.OpenMapData.Destination);
                                             string navAppurl = null;
                                             if (openMapCommand.OpenMapData.NavigationApp == "apple-maps")
                                             {
@@ -657,10 +657,11 @@ namespace Belnono
                 var encodedUserName = split[2];
                 var encodedPassword = split[3];
 
+                // The login page's btoa encodes each character as one Latin-1 byte.
                 var data = Convert.FromBase64String(encodedUserName);
-                var decodedUserName = Encoding.UTF8.GetString(data, 0, data.Length);
+                var decodedUserName = Encoding.Latin1.GetString(data, 0, data.Length);
                 data = Convert.FromBase64String(encodedPassword);
-                var decodedPassword = Encoding.UTF8.GetString(data, 0, data.Length);
+                var decodedPassword = Encoding.Latin1.GetString(data, 0, data.Length);
 
                 BelnonoApp.ProcessManualAuthentication(decodedUserName, decodedPassword);
 

@@ -70,7 +70,7 @@ namespace Belnono
                     }
                     else
                     {
-                        testWebServiceCompleted(false, WebServiceMethod.Rest, response.StatusCode.ToString() + " - " + response.Content?.ToString());
+                        testWebServiceCompleted(false, WebServiceMethod.Rest, response.StatusCode.ToString() + " - " + json);
                     }
                 }
                 catch (Exception exception)
@@ -168,7 +168,7 @@ namespace Belnono
 
                         string requestUrl = GetApiAddress() + "authenticate";
 
-                        var plainTextBytes = Encoding.ASCII.GetBytes(credentialsModel.Username + ":" + credentialsModel.Password);
+                        var plainTextBytes = Encoding.UTF8.GetBytes(credentialsModel.Username + ":" + credentialsModel.Password);
                         string authorization = Convert.ToBase64String(plainTextBytes);
                         client.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Basic", authorization);
 

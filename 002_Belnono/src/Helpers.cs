@@ -106,13 +106,14 @@ namespace Belnono
 
             ICryptographicKey symetricKey = algorithm.CreateSymmetricKey(key);
 
-            var iv = FromHexString(Settings.IV);
+            // A fresh IV for each encryption, kept in front of the ciphertext for Decrypt.
+            var iv = PCLCrypto.WinRTCrypto.CryptographicBuffer.GenerateRandom(16);
             var encrypted = PCLCrypto.WinRTCrypto.CryptographicEngine.Encrypt(symetricKey, dataBytes, iv);
-            return encrypted;
+            return [.. iv, .. encrypted];
         }
 
         /// <summary>
-        /// Any failure, such as a changed key or IV, corrupt data or a padding error, returns ""
+        /// Any failure, such as a changed key, corrupt or short data or a padding error, returns ""
         /// rather than throwing.
         /// </summary>
         public static string Decrypt(byte[] data)
@@ -126,8 +127,8 @@ namespace Belnono
 
                 ICryptographicKey symetricKey = algorithm.CreateSymmetricKey(key);
                 
-                var iv = FromHexString(Settings.IV);
-                var decryptedBytes = PCLCrypto.WinRTCrypto.CryptographicEngine.Decrypt(symetricKey, encryptedBytes, iv);
+                var iv = encryptedBytes[..16];
+                var decryptedBytes = PCLCrypto.WinRTCrypto.CryptographicEngine.Decrypt(symetricKey, encryptedBytes[16..], iv);
                 var result = System.Text.Encoding.Unicode.GetString(decryptedBytes, 0, decryptedBytes.Length);
 
                 return result;

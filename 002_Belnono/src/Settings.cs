@@ -62,8 +62,8 @@ namespace Belnono
 
         private const string iv = "iv";
         /// <summary>
-        /// Hex-encoded initialization vector shared by Encrypt and Decrypt; both must read the same
-        /// stored value.
+        /// Hex-encoded initialization vector kept in the stored settings. Helpers.Encrypt does not
+        /// use it: each ciphertext carries its own fresh IV.
         /// </summary>
         public static string IV
         {

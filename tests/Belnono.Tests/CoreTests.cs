@@ -29,15 +29,20 @@ namespace Belnono.Tests
 
             Assert.DoesNotContain("token", Settings.EncryptedIdentityToken);
             Assert.Equal("token-é", Helpers.Decrypt(Helpers.FromHexString(Settings.EncryptedIdentityToken)));
+
+            // Each encryption has its own IV: the same text encrypts differently and both decrypt.
+            var again = Helpers.Encrypt("token-é");
+            Assert.NotEqual(Settings.EncryptedIdentityToken, Helpers.ToHexString(again));
+            Assert.Equal("token-é", Helpers.Decrypt(again));
         }
 
         [Fact]
         public void DecryptAfterAChangedBelnonoUrlGivesEmpty()
         {
             Settings.RD = new string('1', 512);
-            Settings.IV = new string('2', 32);
-            Settings.BelnonoUrl = "https://a.example";
-            var encrypted = Helpers.Encrypt("secret");
+            // "secret" encrypted under this RD and https://a.example (its random IV fixed here, so the wrong key's
+            // padding check fails the same way every run).
+            var encrypted = Helpers.FromHexString("0749b767881f232510f4ff24899da3be3b3a835a85c0b1ab9df175b93ac790f2");
 
             Settings.BelnonoUrl = "https://b.example";
             Assert.Equal("", Helpers.Decrypt(encrypted));

@@ -145,6 +145,7 @@ namespace Belnono.Tests
             app.Send("scan " + B64(server.Url + "?" + key + "=" + token));
             Assert.StartsWith(server.Url + "/app/?v=", Arg(app.WaitFor("script startBelnonoApp(")));
             Assert.Equal(key == "token" ? token : "", AppOf().IdentityToken);
+            Assert.DoesNotContain(app.Lines, line => line.Contains(token));
             if (key == "token")
                 PushRegistered(server, app);
         }
@@ -186,11 +187,12 @@ namespace Belnono.Tests
         [InlineData(true, "Created new DEPRECATED web service client: {0}/webservice/BelnonoWebService.svc/Soap12")]
         public void TheLoginPageSignsInOverSoapAndOpensTheWebAppAsTheUser(bool deprecated, string client)
         {
-            using var server = new TestServer("--user", "ann:pw");
+            using var server = new TestServer("--user", "ann:pé");
             using var app = new TestApp(seed: Linked(server.Url, WebServiceMethod.SoapV3, deprecated));
             app.WaitFor("page " + server.Url + "/mobile/login.awp");
             app.WaitFor("'belnono:authenticate:'");
-            app.Send("open belnono:authenticate:" + B64("ann") + ":" + B64("pw"));
+            // The page's btoa encodes each character as one Latin-1 byte.
+            app.Send("open belnono:authenticate:" + B64("ann") + ":" + Convert.ToBase64String(Encoding.Latin1.GetBytes("pé")));
             app.WaitFor(string.Format(client, server.Url));
             var url = Arg(app.WaitFor("script document.location.href = atob("));
             Assert.Equal(server.Url + "/mobile/activities.awp", url);
@@ -296,6 +298,9 @@ namespace Belnono.Tests
             Assert.Null(Call<string>(done => wrapper.StorePicture(token, "c-1", "ann.jpg", new byte[] { 1, 2, 3 }, e => done(e, e))).Error);
             Assert.Equal(new byte[] { 1, 2, 3 }, File.ReadAllBytes(Path.Combine(server.Files, "ann.jpg")));
             app.WaitFor(deprecated ? "DEPRECATED web service client: " : "Created new web service client: ");
+            // The V3 client's presets: each binding takes its https address.
+            foreach (var preset in Enum.GetValues<BelnonoWebServiceV3.BelnonoWebServiceV3Client.EndpointConfiguration>())
+                Assert.NotNull(new BelnonoWebServiceV3.BelnonoWebServiceV3Client(preset).ChannelFactory.CreateChannel());
         }
 
         [Theory]

@@ -881,7 +881,8 @@ namespace Belnono.BelnonoWebServiceV3 {
         /// </summary>
         private static System.ServiceModel.Channels.Binding GetBindingForEndpoint(BelnonoWebServiceV3Client.EndpointConfiguration endpointConfiguration) {
             if ((endpointConfiguration == BelnonoWebServiceV3Client.EndpointConfiguration.BasicHttpBinding_BelnonoWebServiceV3)) {
-                System.ServiceModel.BasicHttpBinding result = new System.ServiceModel.BasicHttpBinding();
+                // Transport security, as the preset's https address needs.
+                System.ServiceModel.BasicHttpBinding result = new System.ServiceModel.BasicHttpBinding(System.ServiceModel.BasicHttpSecurityMode.Transport);
                 result.MaxBufferSize = int.MaxValue;
                 // This is the same number as int.MaxValue, written as a literal. The two must stay
                 // equal.
@@ -889,7 +890,7 @@ namespace Belnono.BelnonoWebServiceV3 {
                 return result;
             }
             if ((endpointConfiguration == BelnonoWebServiceV3Client.EndpointConfiguration.Soap11)) {
-                System.ServiceModel.BasicHttpBinding result = new System.ServiceModel.BasicHttpBinding();
+                System.ServiceModel.BasicHttpBinding result = new System.ServiceModel.BasicHttpBinding(System.ServiceModel.BasicHttpSecurityMode.Transport);
                 result.MaxBufferSize = int.MaxValue;
                 result.MaxReceivedMessageSize = 2147483647;
                 return result;
@@ -902,7 +903,8 @@ namespace Belnono.BelnonoWebServiceV3 {
                 // what sets this preset apart from the BasicHttpBinding ones.
                 System.ServiceModel.Channels.TextMessageEncodingBindingElement textBindingElement = new System.ServiceModel.Channels.TextMessageEncodingBindingElement();
                 result.Elements.Add(textBindingElement);
-                System.ServiceModel.Channels.HttpTransportBindingElement httpBindingElement = new System.ServiceModel.Channels.HttpTransportBindingElement();
+                // The https transport, as the preset's https address needs.
+                System.ServiceModel.Channels.HttpsTransportBindingElement httpBindingElement = new System.ServiceModel.Channels.HttpsTransportBindingElement();
                 httpBindingElement.MaxBufferSize = int.MaxValue;
                 httpBindingElement.MaxReceivedMessageSize = 2147483647;
                 result.Elements.Add(httpBindingElement);
