@@ -281,7 +281,8 @@ namespace Belnono
         private static readonly string AcceptSSLErrorFromDefaultValue = string.Empty;
 
         /// <summary>
-        /// Empty means none is recorded.
+        /// The address and the fingerprint of the certificate the user accepted despite its errors
+        /// (BelnonoApp.AcceptedCertificate in the app). Empty means none is recorded.
         /// </summary>
         public static string AcceptSSLErrorFrom
         {

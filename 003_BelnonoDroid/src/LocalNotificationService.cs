@@ -47,9 +47,10 @@ namespace Belnono.Droid
             stackBuilder.AddNextIntent(resultIntent);
 
             // Request code 0 with UpdateCurrent means the pending intent is reused and its extras
-            // are replaced by the latest notification.
+            // are replaced by the latest notification; Android 12 and later require Immutable or
+            // Mutable.
             PendingIntent resultPendingIntent =
-                stackBuilder.GetPendingIntent(0, (int)PendingIntentFlags.UpdateCurrent);
+                stackBuilder.GetPendingIntent(0, (int)(PendingIntentFlags.UpdateCurrent | PendingIntentFlags.Immutable));
 
             AndroidX.Core.App.NotificationCompat.Builder builder = new AndroidX.Core.App.NotificationCompat.Builder(activity, CHANNEL_ID)
                 .SetAutoCancel(true)                   // Dismiss from the notif. area when clicked

@@ -186,8 +186,8 @@ namespace Belnono.Droid
             if (item.Path.ToLower().EndsWith(".vcf"))
             {
                 Android.Util.Log.Info("Belnono", $"Treating uri as v-card");
-                var inputStream = ContentResolver.OpenInputStream(item);
-                var reader = new StreamReader(inputStream);
+                using var inputStream = ContentResolver.OpenInputStream(item);
+                using var reader = new StreamReader(inputStream);
                 var text = reader.ReadToEnd();
                 BelnonoApp.IntentVcf = text;
                 BelnonoApp.IntentVcfFilename = Path.GetFileName(item.Path);
@@ -198,7 +198,7 @@ namespace Belnono.Droid
             if (mimeType.ToLower().StartsWith("image/"))
             {
                 Android.Util.Log.Info("Belnono", $"Treating uri as v-card image");
-                var inputStream = ContentResolver.OpenInputStream(item);
+                using var inputStream = ContentResolver.OpenInputStream(item);
                 BelnonoApp.IntentVcfPhoto = Convert.ToBase64String(StreamToByteArray(inputStream));
                 BelnonoApp.IntentVcfPhotoFilename = Path.GetFileName(item.Path);
                 BelnonoApp.IntentVcfPhotoMimeType = mimeType;
@@ -455,7 +455,7 @@ namespace Belnono.Droid
                 }
                 else
                 {
-                    if (result != null)
+                    if (result != null && resultCode == Result.Ok)
                     {
                         // Before Lollipop, gallery content URIs are turned into file URIs through
                         // the media store path.

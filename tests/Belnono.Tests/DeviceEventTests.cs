@@ -184,12 +184,15 @@ namespace Belnono.Tests
         public void AnAcceptedCertificateLoadsThePageAndIsNotAskedAgain()
         {
             using var server = new TestServer("--https");
-            using var app = new TestApp(seed: Linked(server, false));
+            // An acceptance kept for the address alone does not cover the certificate the server shows now.
+            using var app = new TestApp(seed: () => { Linked(server, false)(); Settings.AcceptSSLErrorFrom = server.Url; });
             app.WaitFor("sslerror Untrusted " + server.Url + "/app/?v=");
             app.WaitFor("dialog Belnono: ");
+            // The back button leaves the question open.
+            app.Send("back");
             app.Send("dialog yes");
             app.WaitFor("page " + server.Url + "/mobile/login.awp");
-            Assert.Equal(server.Url, Settings.AcceptSSLErrorFrom);
+            Assert.StartsWith(server.Url + " ", Settings.AcceptSSLErrorFrom);
             app.Restart();
             app.WaitFor("page " + server.Url + "/mobile/login.awp");
             Assert.DoesNotContain(app.Lines, line => line.StartsWith("dialog "));

@@ -161,6 +161,7 @@ namespace Belnono.Droid.Helpers
                     break;
             }
             BelnonoApp.LogWarning($"Received SSL error: {errorMessage}");
+            string acceptedCertificate = BelnonoApp.AcceptedCertificate(Settings.BelnonoUrl, Android.Net.Http.SslCertificate.SaveState(error.Certificate).GetByteArray("x509-certificate"));
 
             if (Settings.UseBelnonoCloud == true)
             {
@@ -176,6 +177,8 @@ namespace Belnono.Droid.Helpers
                         Monitor.Exit(this);
                     });
 
+                    // Not cancelable: the back button would leave the load waiting for an answer.
+                    alert.SetCancelable(false);
                     var alertDialog = alert.Create();
                     alertDialog.SetCanceledOnTouchOutside(false);
                     alertDialog.Show();
@@ -184,7 +187,7 @@ namespace Belnono.Droid.Helpers
             else
             {
 
-                if (Settings.AcceptSSLErrorFrom == Settings.BelnonoUrl)
+                if (Settings.AcceptSSLErrorFrom == acceptedCertificate)
                 {
                     BelnonoApp.LogInfo("Certificate security issue. Accepting anyway because user has previously indicated this certificate is trustworthy.");
                     handler.Proceed();
@@ -201,7 +204,7 @@ namespace Belnono.Droid.Helpers
                     alert.SetPositiveButton(BelnonoApp.Language.LoadGeneralString("acceptCertificate"), (sender2, args) =>
                     {
                         BelnonoApp.LogInfo("SSL: User indicated the certificate is trustworthy, we can proceed.");
-                        Settings.AcceptSSLErrorFrom = Settings.BelnonoUrl;
+                        Settings.AcceptSSLErrorFrom = acceptedCertificate;
                         handler.Proceed();
                         Monitor.Exit(this);
                     });
@@ -213,6 +216,7 @@ namespace Belnono.Droid.Helpers
                         Settings.AcceptSSLErrorFrom = "";
                         Monitor.Exit(this);
                     });
+                    alert.SetCancelable(false);
 
                     var alertDialog = alert.Create();
                     alertDialog.SetCanceledOnTouchOutside(false);

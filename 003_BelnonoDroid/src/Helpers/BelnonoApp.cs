@@ -133,7 +133,8 @@ namespace Belnono.Droid.Helpers
 			{
 				if (sslPolicyErrors != System.Net.Security.SslPolicyErrors.None)
 				{
-					if (Settings.AcceptSSLErrorFrom == currentUrl)
+					var acceptedCertificate = AcceptedCertificate(currentUrl, certificate.GetRawCertData());
+					if (Settings.AcceptSSLErrorFrom == acceptedCertificate)
 					{
 						LogInfo("Certificate security issue. Accepting anyway because user has previously indicated this certificate is trustworthy.");
 						return true;
@@ -148,7 +149,7 @@ namespace Belnono.Droid.Helpers
 						{
 							// Set SSL flag to ignore future errors
 							LogInfo("SSL: User indicated the certificate is trustworthy, we can proceed.");
-							Settings.AcceptSSLErrorFrom = currentUrl;
+							Settings.AcceptSSLErrorFrom = acceptedCertificate;
 							this.BelnonoWebBrowser.ExecuteScript("$('#installManualTable').slideUp();");
 							ExecuteTokenValidation(currentUrl, currentParameters);
 						});
@@ -210,6 +211,13 @@ namespace Belnono.Droid.Helpers
 
 			}
 		}
+
+		/// <summary>
+		/// What Settings.AcceptSSLErrorFrom keeps when the user accepts a certificate despite its errors: the address
+		/// and the certificate's SHA-256 fingerprint, so another certificate for the same address is asked about again.
+		/// </summary>
+		internal static string AcceptedCertificate(string url, byte[] certificate) =>
+			url + " " + Belnono.Helpers.ToHexString(System.Security.Cryptography.SHA256.Create().ComputeHash(certificate));
 
 		public override BaseBelnonoWebBrowser GetBelnonoWebBrowser()
 		{
@@ -309,6 +317,7 @@ namespace Belnono.Droid.Helpers
 				}
 				catch (Exception ex)
 				{
+					publicStream?.Close();
 					onDownloadFileStored(false, "", ex.Message);
 				}
 			}
@@ -327,7 +336,7 @@ namespace Belnono.Droid.Helpers
 						var path = System.IO.Path.Combine(Android.OS.Environment.GetExternalStoragePublicDirectory(Android.OS.Environment.DirectoryDownloads).AbsolutePath, filename);
 						LogInfo("Input stream size: " + stream.Length.ToString());
 						LogInfo("Storing file as follows: " + path);
-						var destinationFileStream = new FileStream(path, FileMode.Create, FileAccess.Write);
+						using var destinationFileStream = new FileStream(path, FileMode.Create, FileAccess.Write);
 						stream.CopyTo(destinationFileStream);
 						long fileSize = destinationFileStream.Length;
 						LogInfo("File size of stored file: " + fileSize.ToString());
@@ -363,7 +372,7 @@ namespace Belnono.Droid.Helpers
 			if ((int)Build.VERSION.SdkInt >= 29)
 			{
 				var uri = Android.Net.Uri.Parse(filename);
-				ICursor cursor = Activity.ContentResolver.Query(uri, null, null, null, null);
+				using ICursor cursor = Activity.ContentResolver.Query(uri, null, null, null, null);
 				int nameIndex = cursor.GetColumnIndex("_data");
 				cursor.MoveToFirst();
                 for (int i = 0; i < cursor.ColumnCount; i++)

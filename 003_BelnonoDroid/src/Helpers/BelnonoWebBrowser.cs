@@ -20,7 +20,7 @@ namespace Belnono.Droid.Helpers
 		protected override void InjectScript(string script)
 		{
 			string encodedScript = Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes(script));
-			string fullScript = "javascript:(function() {var parent = document.getElementsByTagName('head').item(0);var script = document.createElement('script');script.type = 'text/javascript';script.innerHTML = window.atob('" + encodedScript + "');parent.appendChild(script)})()";
+			string fullScript = "javascript:(function() {var parent = document.getElementsByTagName('head').item(0);var script = document.createElement('script');script.type = 'text/javascript';script.innerHTML = decodeURIComponent(escape(window.atob('" + encodedScript + "')));parent.appendChild(script)})()";
 			(BelnonoApp as BelnonoApp).Activity.RunOnUiThread(() => (BelnonoApp as BelnonoApp).WebView.LoadUrl(fullScript));
 		}
 

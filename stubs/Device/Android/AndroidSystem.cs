@@ -243,7 +243,15 @@ namespace Stubs
 
         public static void Open(string url) => WebView().Navigate(url);
 
-        public static void Back() => State.Activity?.OnBackPressed();
+        /// <summary>An open dialog takes the back button: a cancelable one closes with no button pressed.</summary>
+        public static void Back()
+        {
+            var dialog = State.Dialogs.LastOrDefault();
+            if (dialog == null)
+                State.Activity?.OnBackPressed();
+            else if (dialog.Cancelable && State.Dialogs.Remove(dialog))
+                Phone.Report("dialog", "cancelled");
+        }
 
         public static void LongPress()
         {

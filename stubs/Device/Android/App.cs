@@ -221,6 +221,7 @@ namespace Android.App
         internal (string Text, EventHandler<DialogClickEventArgs> Click)? Positive { get; private set; }
         internal (string Text, EventHandler<DialogClickEventArgs> Click)? Negative { get; private set; }
         internal bool CanceledOnTouchOutside { get; private set; } = true;
+        internal bool Cancelable { get; private set; } = true;
 
         public void SetCanceledOnTouchOutside(bool cancel) => CanceledOnTouchOutside = cancel;
 
@@ -247,6 +248,8 @@ namespace Android.App
             public Builder SetPositiveButton(int textId, EventHandler<DialogClickEventArgs> handler) => SetPositiveButton(context.GetString(textId), handler);
 
             public Builder SetNegativeButton(string text, EventHandler<DialogClickEventArgs> handler) => this.With(() => dialog.Negative = (text, handler));
+
+            public Builder SetCancelable(bool cancelable) => this.With(() => dialog.Cancelable = cancelable);
 
             public AlertDialog Create() => dialog;
         }
@@ -292,6 +295,7 @@ namespace Android.App
     [Flags]
     public enum PendingIntentFlags
     {
+        Immutable = 0x4000000,
         UpdateCurrent = 0x8000000
     }
 
