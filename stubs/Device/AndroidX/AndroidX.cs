@@ -74,7 +74,7 @@ namespace AndroidX.Core.App
         /// <summary>The first intent starts a new task in place of the old one. From Android 12 (the app targets 33) the flags must say Immutable or Mutable.</summary>
         public PendingIntent GetPendingIntent(int requestCode, int flags)
         {
-            if (Phone.SdkInt >= 31 && (flags & (0x4000000 | 0x2000000)) == 0)
+            if (Phone.SdkInt >= 31 && (flags & ((int)PendingIntentFlags.Immutable | 0x2000000 /* Mutable */)) == 0)
                 throw new System.ArgumentException("Targeting S+ (version 31 and above) requires that one of FLAG_IMMUTABLE or FLAG_MUTABLE be specified when creating a PendingIntent.");
             var copies = intents.Select(intent => new Intent(intent)).ToArray();
             copies[0].AddFlags(ActivityFlags.NewTask | ActivityFlags.ClearTask);
