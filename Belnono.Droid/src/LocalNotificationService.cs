@@ -26,8 +26,8 @@ namespace Belnono.Droid
         public static void SendNotification(string title, string content, Dictionary<string,string> parameters = null, int count = int.MinValue)
         {
             // Uses the Application context, so this works without a running activity.
-            var activity = MainApplication.GetApplication();
-            var resultIntent = new Intent(Intent.ActionMain, null, activity, typeof(MainActivity));
+            var application = MainApplication.GetApplication();
+            var resultIntent = new Intent(Intent.ActionMain, null, application, typeof(MainActivity));
             var bundle = new Bundle();
             if (parameters != null)
             {
@@ -42,7 +42,7 @@ namespace Belnono.Droid
 
             // The back stack is built from MainActivity's declared parents so Back behaves
             // normally after launching from the notification.
-            AndroidX.Core.App.TaskStackBuilder stackBuilder = AndroidX.Core.App.TaskStackBuilder.Create(activity);
+            AndroidX.Core.App.TaskStackBuilder stackBuilder = AndroidX.Core.App.TaskStackBuilder.Create(application);
             stackBuilder.AddParentStack(Java.Lang.Class.FromType(typeof(MainActivity)));
             stackBuilder.AddNextIntent(resultIntent);
 
@@ -52,7 +52,7 @@ namespace Belnono.Droid
             PendingIntent resultPendingIntent =
                 stackBuilder.GetPendingIntent(0, (int)(PendingIntentFlags.UpdateCurrent | PendingIntentFlags.Immutable));
 
-            AndroidX.Core.App.NotificationCompat.Builder builder = new AndroidX.Core.App.NotificationCompat.Builder(activity, CHANNEL_ID)
+            AndroidX.Core.App.NotificationCompat.Builder builder = new AndroidX.Core.App.NotificationCompat.Builder(application, CHANNEL_ID)
                 .SetAutoCancel(true)                   // Dismiss from the notif. area when clicked
                 .SetContentIntent(resultPendingIntent) // Open the main activity when the notification is clicked.
                 .SetContentTitle(title)                // Set the title
@@ -67,7 +67,7 @@ namespace Belnono.Droid
             }
 
             // Finally publish the notification
-            NotificationManagerCompat notificationManager = NotificationManagerCompat.From(activity);
+            NotificationManagerCompat notificationManager = NotificationManagerCompat.From(application);
             notificationManager.Notify(NOTIFICATION_ID, builder.Build());
         }
 

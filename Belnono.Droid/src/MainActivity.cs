@@ -61,7 +61,7 @@ namespace Belnono.Droid
 
         // Web file-chooser callback; it is set by the web client and cleared after each result is
         // delivered.
-        public IValueCallback mFilePathCallback4 { get; set; }
+        public IValueCallback mFilePathCallback { get; set; }
 
         
         
@@ -111,11 +111,11 @@ namespace Belnono.Droid
             if (grantResults.GetType().ToString() == "System.Int32[]")
             {
                 // Converts each int value back into the Permission enum through its string name.
-                var strings = grantResults;
-                grantResults = new Permission[strings.Length];
+                var rawResults = grantResults;
+                grantResults = new Permission[rawResults.Length];
                 for (int i = 0; i < grantResults.Length; i++)
                 {
-                    var result = (strings[i]).ToString();
+                    var result = (rawResults[i]).ToString();
                     grantResults[i] = (Permission)System.Enum.Parse(typeof(Permission), result);
                 }
             }
@@ -432,7 +432,7 @@ namespace Belnono.Droid
                 }
 
                 // If no web callback is waiting, the result is dropped.
-                if (mFilePathCallback4 == null) return;
+                if (mFilePathCallback == null) return;
 
                 if (Build.VERSION.SdkInt >= BuildVersionCodes.Lollipop)
                 {
@@ -440,17 +440,17 @@ namespace Belnono.Droid
                     {
                         // When no URI exists, the platform parser turns the raw result into the
                         // chooser's answer, for example null on cancel.
-                        mFilePathCallback4.OnReceiveValue(WebChromeClient.FileChooserParams.ParseResult((int)resultCode, data));
+                        mFilePathCallback.OnReceiveValue(WebChromeClient.FileChooserParams.ParseResult((int)resultCode, data));
                     }
                     else if (result.ToString().ToLower().StartsWith("content://") || System.IO.File.Exists(result.Path))
                     {
-                        mFilePathCallback4.OnReceiveValue(new Android.Net.Uri[] { result });
+                        mFilePathCallback.OnReceiveValue(new Android.Net.Uri[] { result });
                     }
                     else
                     {
                         // Returning null tells the web chooser that nothing was picked, which lets
                         // a later chooser open.
-                        mFilePathCallback4.OnReceiveValue(null);
+                        mFilePathCallback.OnReceiveValue(null);
                     }
                 }
                 else
@@ -460,26 +460,26 @@ namespace Belnono.Droid
                         // Before Lollipop, gallery content URIs are turned into file URIs through
                         // the media store path.
                         if (!isCamera) result = Android.Net.Uri.FromFile(new global::Java.IO.File(GetPathToImage(result)));
-                        mFilePathCallback4.OnReceiveValue(result);
+                        mFilePathCallback.OnReceiveValue(result);
                     }
                     else
                     {
-                        mFilePathCallback4.OnReceiveValue(null);
+                        mFilePathCallback.OnReceiveValue(null);
                     }
                 }
 
                 // Cleared so a stale callback is never invoked twice.
-                mFilePathCallback4 = null;
+                mFilePathCallback = null;
 
             }
 
             if (MainActivity.RequestFilePicker == requestCode)
             {
-                if (mFilePathCallback4 == null) return;
+                if (mFilePathCallback == null) return;
 
                 if (Build.VERSION.SdkInt >= BuildVersionCodes.Lollipop)
                 {
-                    mFilePathCallback4.OnReceiveValue(WebChromeClient.FileChooserParams.ParseResult((int)resultCode, data));
+                    mFilePathCallback.OnReceiveValue(WebChromeClient.FileChooserParams.ParseResult((int)resultCode, data));
                 }
                 else
                 {
@@ -488,14 +488,14 @@ namespace Belnono.Droid
                     if (result != null)
                     {
                         result = Android.Net.Uri.FromFile(new global::Java.IO.File(GetPathToImage(result)));
-                        mFilePathCallback4.OnReceiveValue(result);
+                        mFilePathCallback.OnReceiveValue(result);
                     }
                     else
                     {
-                        mFilePathCallback4.OnReceiveValue(null);
+                        mFilePathCallback.OnReceiveValue(null);
                     }
                 }
-                mFilePathCallback4 = null;
+                mFilePathCallback = null;
             }
 
             base.OnActivityResult(requestCode, resultCode, data);

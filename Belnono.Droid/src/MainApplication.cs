@@ -53,8 +53,8 @@ namespace Belnono.Droid
         /// <summary>
         /// Android creates the Application through this JNI constructor.
         /// </summary>
-        public MainApplication(IntPtr handle, global::Android.Runtime.JniHandleOwnership transer)
-          : base(handle, transer)
+        public MainApplication(IntPtr handle, global::Android.Runtime.JniHandleOwnership transfer)
+          : base(handle, transfer)
         {
             BelnonoApplication = new WeakReference<MainApplication>(this);
         }

@@ -497,9 +497,9 @@ namespace Belnono
                             // First, determine which kind of QR-code we're dealing with.
 
                             byte[] base64EncodedBytes = System.Convert.FromBase64String(result);
-                            string test = System.Text.Encoding.UTF8.GetString(base64EncodedBytes, 0, base64EncodedBytes.Length);
+                            string scannedText = System.Text.Encoding.UTF8.GetString(base64EncodedBytes, 0, base64EncodedBytes.Length);
 
-                            if (test.ToLower().StartsWith("http"))
+                            if (scannedText.ToLower().StartsWith("http"))
                             {
                                 // Downloaded data is a URL.
 
@@ -520,7 +520,7 @@ namespace Belnono
                             else
                             {
                                 // Downloaded data is base64 according to specs. Here, we deserialize the JSON as it contains relevant data for us.
-                                var requestToken = Newtonsoft.Json.JsonConvert.DeserializeObject<IdentityTokenRequest>(test);
+                                var requestToken = Newtonsoft.Json.JsonConvert.DeserializeObject<IdentityTokenRequest>(scannedText);
 
                                 string firstPart = "";
                                 foreach (char codeCharacter in requestToken.Code)

@@ -184,8 +184,8 @@ namespace Belnono
                 {
                     var getPageIntentCommand = nativeCommsHelper.CreateNativeCommand<NativeCommsGetPageIntentRequest>(url);
 
-                    BelnonoApp.GetPageIntent(out var camera);
-                    nativeCommsHelper.Resolve(getPageIntentCommand, camera);
+                    BelnonoApp.GetPageIntent(out var pageIntent);
+                    nativeCommsHelper.Resolve(getPageIntentCommand, pageIntent);
 
                     return false;
                 }

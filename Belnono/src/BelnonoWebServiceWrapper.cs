@@ -136,10 +136,10 @@ namespace Belnono
 
                     // Falling back to SOAP only happens when REST fails; a REST success
                     // short-circuits both SOAP probes.
-                    var newBelnonoWebServiceV32Client = GetNewBelnonoWebServiceClient(address);
+                    var newBelnonoWebServiceV3Client = GetNewBelnonoWebServiceClient(address);
 
                     // Event handler - for the web service test once it returns
-                    newBelnonoWebServiceV32Client.TestCompleted +=
+                    newBelnonoWebServiceV3Client.TestCompleted +=
                         (sender, eventArgs) =>
                         {
                             if (eventArgs.Error != null)
@@ -161,7 +161,7 @@ namespace Belnono
                                 {
                                     BelnonoApp.LogInfo("Now going to try to test the DEPRECATED web service availability at " + address);
 
-                                    newBelnonoWebServiceV32Client = null;
+                                    newBelnonoWebServiceV3Client = null;
 
                                     var oldBelnonoWebServiceClient = GetDeprecatedBelnonoWebServiceClient(address);
 
@@ -197,7 +197,7 @@ namespace Belnono
                             }
                         };
 
-                    newBelnonoWebServiceV32Client.TestAsync();
+                    newBelnonoWebServiceV3Client.TestAsync();
                 }
                 else
                 {

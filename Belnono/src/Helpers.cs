@@ -104,11 +104,11 @@ namespace Belnono
 
             var algorithm = WinRTCrypto.SymmetricKeyAlgorithmProvider.OpenAlgorithm(SymmetricAlgorithm.AesCbcPkcs7);
 
-            ICryptographicKey symetricKey = algorithm.CreateSymmetricKey(key);
+            ICryptographicKey symmetricKey = algorithm.CreateSymmetricKey(key);
 
             // A fresh IV for each encryption, kept in front of the ciphertext for Decrypt.
             var iv = PCLCrypto.WinRTCrypto.CryptographicBuffer.GenerateRandom(16);
-            var encrypted = PCLCrypto.WinRTCrypto.CryptographicEngine.Encrypt(symetricKey, dataBytes, iv);
+            var encrypted = PCLCrypto.WinRTCrypto.CryptographicEngine.Encrypt(symmetricKey, dataBytes, iv);
             return [.. iv, .. encrypted];
         }
 
@@ -125,10 +125,10 @@ namespace Belnono
 
                 var algorithm = WinRTCrypto.SymmetricKeyAlgorithmProvider.OpenAlgorithm(SymmetricAlgorithm.AesCbcPkcs7);
 
-                ICryptographicKey symetricKey = algorithm.CreateSymmetricKey(key);
+                ICryptographicKey symmetricKey = algorithm.CreateSymmetricKey(key);
                 
                 var iv = encryptedBytes[..16];
-                var decryptedBytes = PCLCrypto.WinRTCrypto.CryptographicEngine.Decrypt(symetricKey, encryptedBytes[16..], iv);
+                var decryptedBytes = PCLCrypto.WinRTCrypto.CryptographicEngine.Decrypt(symmetricKey, encryptedBytes[16..], iv);
                 var result = System.Text.Encoding.Unicode.GetString(decryptedBytes, 0, decryptedBytes.Length);
 
                 return result;

@@ -178,7 +178,7 @@ namespace MeldeTo.Logging
                             {
                                 entry = item.LogEntry;
                             }
-                            foreach (LogOutput j in outputs)
+                            foreach (LogOutput output in outputs)
                             {
                                 // An output that throws misses this entry; the others still get
                                 // it, and the item leaves the queue either way.
@@ -186,11 +186,11 @@ namespace MeldeTo.Logging
                                 {
                                     if (item.AppendNewLine)
                                     {
-                                        j.AppendLine(entry);
+                                        output.AppendLine(entry);
                                     }
                                     else
                                     {
-                                        j.Append(entry);
+                                        output.Append(entry);
                                     }
                                 }
                                 catch (Exception ex)

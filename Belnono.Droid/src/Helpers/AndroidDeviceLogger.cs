@@ -170,7 +170,7 @@ namespace Belnono.Droid.Helpers
                     Android.App.AlertDialog.Builder alert = new Android.App.AlertDialog.Builder(BelnonoApp.Activity);
                     alert.SetTitle("Belnono");
                     alert.SetMessage(BelnonoApp.Language.LoadGeneralString("certificateErrorCloud"));
-                    alert.SetPositiveButton(Android.Resource.String.Ok, (sender2, args) =>
+                    alert.SetPositiveButton(Android.Resource.String.Ok, (sender, args) =>
                     {
                         BelnonoApp.LogInfo("SSL: Cloud user accepted the certificate is unsafe and cannot continue.");
                         handler.Cancel();
@@ -201,14 +201,14 @@ namespace Belnono.Droid.Helpers
                     Android.App.AlertDialog.Builder alert = new Android.App.AlertDialog.Builder(BelnonoApp.Activity);
                     alert.SetTitle("Belnono");
                     alert.SetMessage(BelnonoApp.Language.LoadGeneralString("certificateIssueOnPremise", errorMessage));
-                    alert.SetPositiveButton(BelnonoApp.Language.LoadGeneralString("acceptCertificate"), (sender2, args) =>
+                    alert.SetPositiveButton(BelnonoApp.Language.LoadGeneralString("acceptCertificate"), (sender, args) =>
                     {
                         BelnonoApp.LogInfo("SSL: User indicated the certificate is trustworthy, we can proceed.");
                         Settings.AcceptSSLErrorFrom = acceptedCertificate;
                         handler.Proceed();
                         Monitor.Exit(this);
                     });
-                    alert.SetNegativeButton(BelnonoApp.Language.LoadGeneralString("rejectCertificate"), (sender2, args) =>
+                    alert.SetNegativeButton(BelnonoApp.Language.LoadGeneralString("rejectCertificate"), (sender, args) =>
                     {
                         BelnonoApp.LogInfo("SSL: User indicated the certificate is *NOT* trustworthy, authentication cancelled.");
                         handler.Cancel();
@@ -264,7 +264,7 @@ namespace Belnono.Droid.Helpers
                     {
                         Android.Widget.Toast.MakeText(BelnonoApp.Activity, BelnonoApp.Language.LoadGeneralString("functionalityMightNotWork"), Android.Widget.ToastLength.Short).Show();
                     }
-                    BelnonoApp.Activity.mFilePathCallback4 = filePathCallback;
+                    BelnonoApp.Activity.mFilePathCallback = filePathCallback;
                     BelnonoApp.Activity.StartImageSelectorIntent();
                 });
         }
@@ -281,7 +281,7 @@ namespace Belnono.Droid.Helpers
                     {
                         Android.Widget.Toast.MakeText(BelnonoApp.Activity, BelnonoApp.Language.LoadGeneralString("functionalityMightNotWork"), Android.Widget.ToastLength.Short).Show();
                     }
-                    BelnonoApp.Activity.mFilePathCallback4 = filePathCallback;
+                    BelnonoApp.Activity.mFilePathCallback = filePathCallback;
                     BelnonoApp.Activity.StartImageSelectorIntent();
                 });
             return true;

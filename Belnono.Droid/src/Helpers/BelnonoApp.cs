@@ -244,11 +244,11 @@ namespace Belnono.Droid.Helpers
 		public override string GetFullLog()
 		{
 			var log = ListLogOutput.GetLog(false);
-			List<string> res = new List<string>();
+			List<string> lines = new List<string>();
 			foreach (var entry in log)
-				res.Add(entry.Stamp.ToString("[yyyy-MM-dd][HH:mm] ") + entry.ToString());
+				lines.Add(entry.Stamp.ToString("[yyyy-MM-dd][HH:mm] ") + entry.ToString());
 
-			return string.Join("\r\n", res.ToArray());
+			return string.Join("\r\n", lines.ToArray());
 		}
 
 		public ListLogOutput ListLogOutput { get; set; }
@@ -380,38 +380,37 @@ namespace Belnono.Droid.Helpers
 				string file = cursor.GetString(nameIndex);
 				cursor.Close();
 
-                var ext_d = System.IO.Path.GetExtension(file)?.TrimStart('.');
-                var mimeType_d = map.GetMimeTypeFromExtension(ext_d ?? "");
-                if (mimeType_d == null)
-                    mimeType_d = "*/*";
+                var storedExtension = System.IO.Path.GetExtension(file)?.TrimStart('.');
+                var storedMimeType = map.GetMimeTypeFromExtension(storedExtension ?? "");
+                if (storedMimeType == null)
+                    storedMimeType = "*/*";
 
                 Intent intent = new Intent();
 				intent.SetAction(Intent.ActionView);
-				Android.Net.Uri uri_d = Android.Net.Uri.Parse(filename);
 				bool didOpen = false;
 				try
 				{
-					intent.SetDataAndType(uri_d, mimeType_d);
+					intent.SetDataAndType(uri, storedMimeType);
 					intent.AddFlags(ActivityFlags.GrantReadUriPermission | ActivityFlags.GrantWriteUriPermission);
 					Activity.StartActivity(intent);
 					didOpen = true;
 				}
 				catch (Exception ex)
 				{
-					LogMessage(LogType.Error, "Cannot open " + uri_d?.ToString() + ". Mime type: " + mimeType_d + "Message: " + ex.Message);
+					LogMessage(LogType.Error, "Cannot open " + uri?.ToString() + ". Mime type: " + storedMimeType + "Message: " + ex.Message);
 				}
 				if (!didOpen)
 				{
 					try
 					{
 						LogMessage(LogType.Info, "Trying to open file with */* mimetype");						
-						intent.SetDataAndType(uri_d, "*/*");
+						intent.SetDataAndType(uri, "*/*");
 						intent.AddFlags(ActivityFlags.GrantReadUriPermission | ActivityFlags.GrantWriteUriPermission);
 						Activity.StartActivity(intent);					
 					}
 					catch (Exception ex)
 					{
-						LogMessage(LogType.Error, "Cannot open " + uri_d?.ToString() + ". Mime type: " + mimeType_d + "Giving up now. Message: " + ex.Message);
+						LogMessage(LogType.Error, "Cannot open " + uri?.ToString() + ". Mime type: " + storedMimeType + "Giving up now. Message: " + ex.Message);
 					}
 				}
 			}
@@ -421,11 +420,11 @@ namespace Belnono.Droid.Helpers
 				{
 					Intent intent = new Intent();
 					intent.SetAction(Intent.ActionView);
-					String file2Authority = Android.App.Application.Context.PackageName + ".FileProvider";
+					String fileProviderAuthority = Android.App.Application.Context.PackageName + ".FileProvider";
 					Java.IO.File file = new Java.IO.File(filename);
 
-					Android.Net.Uri uri_d = FileProvider.GetUriForFile(Activity, file2Authority, file);
-					intent.SetDataAndType(uri_d, mimeType);
+					Android.Net.Uri uri = FileProvider.GetUriForFile(Activity, fileProviderAuthority, file);
+					intent.SetDataAndType(uri, mimeType);
 					intent.AddFlags(ActivityFlags.GrantReadUriPermission | ActivityFlags.GrantWriteUriPermission);
 					Activity.StartActivity(intent);
 				}

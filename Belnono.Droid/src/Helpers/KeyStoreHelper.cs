@@ -92,12 +92,12 @@ namespace Belnono.Droid.Helpers
 			var publicKey = ((KeyStore.PrivateKeyEntry)KeyStore.GetEntry(KeyStoreAlias, null)).Certificate.PublicKey;
 			var cipher = GetCipher();
 			cipher.Init(CipherMode.EncryptMode, publicKey);
-			var fileLocation = new MemoryStream();
-			var cipherOutputStream = new CipherOutputStream(fileLocation, cipher);
+			var encryptedStream = new MemoryStream();
+			var cipherOutputStream = new CipherOutputStream(encryptedStream, cipher);
 			cipherOutputStream.Write(Encoding.UTF8.GetBytes(value));
 			cipherOutputStream.Close();
 
-			return fileLocation.ToArray();
+			return encryptedStream.ToArray();
 		}
 
 		public void PrepareKeys()
