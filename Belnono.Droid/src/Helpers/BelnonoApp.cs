@@ -179,7 +179,7 @@ namespace Belnono.Droid.Helpers
 				WebView.SetBackgroundColor(Color.Argb(1, 0, 0, 0));
 				WebView.FilterTouchesWhenObscured = true;
 
-				if ((int)Build.VERSION.SdkInt >= 19)
+				if (Build.VERSION.SdkInt >= BuildVersionCodes.Kitkat)
 					WebView.SetLayerType(Android.Views.LayerType.Hardware, null);
 				else
 					WebView.SetLayerType(Android.Views.LayerType.Software, null);
@@ -200,7 +200,7 @@ namespace Belnono.Droid.Helpers
 				WebView.SetWebViewClient(new BelnonoBrowserWebViewClient(this));
 				WebView.SetWebChromeClient(new BelnonoBrowserWebChromeClient(this));
 
-				if ((int)Build.VERSION.SdkInt > 21)
+				if (Build.VERSION.SdkInt > BuildVersionCodes.Lollipop)
 				{
 					MeldeTo.Logging.Logger.Instance.Information("SDK version above android L so forcibly enabling ThirdPartyCookies");
 					CookieManager.Instance.SetAcceptThirdPartyCookies(WebView, true);
@@ -290,7 +290,7 @@ namespace Belnono.Droid.Helpers
 		public override void StoreFile(Stream stream, string filename, OnDownloadFileStored onDownloadFileStored)
 		{
 			Stream publicStream = null;
-			if ((int)Build.VERSION.SdkInt >= 29)
+			if (Build.VERSION.SdkInt >= BuildVersionCodes.Q)
 			{
 				// Put into downloads so handling for this can be used without letting the app write any files
 				try
@@ -369,7 +369,7 @@ namespace Belnono.Droid.Helpers
 			if (mimeType == null)
 				mimeType = "*/*";
 			
-			if ((int)Build.VERSION.SdkInt >= 29)
+			if (Build.VERSION.SdkInt >= BuildVersionCodes.Q)
 			{
 				var uri = Android.Net.Uri.Parse(filename);
 				using ICursor cursor = Activity.ContentResolver.Query(uri, null, null, null, null);
@@ -416,7 +416,7 @@ namespace Belnono.Droid.Helpers
 			}
 			else
 			{
-				if ((int)Build.VERSION.SdkInt >= 23)
+				if (Build.VERSION.SdkInt >= BuildVersionCodes.M)
 				{
 					Intent intent = new Intent();
 					intent.SetAction(Intent.ActionView);

@@ -1002,7 +1002,7 @@ namespace Belnono.BelnonoWebService {
             if ((endpointConfiguration == EndpointConfiguration.Soap11)) {
                 System.ServiceModel.BasicHttpBinding result = new System.ServiceModel.BasicHttpBinding();
                 result.MaxBufferSize = int.MaxValue;
-                result.MaxReceivedMessageSize = 2147483647;
+                result.MaxReceivedMessageSize = int.MaxValue;
                 return result;
             }
             if ((endpointConfiguration == EndpointConfiguration.Soap12)) {
@@ -1011,7 +1011,7 @@ namespace Belnono.BelnonoWebService {
                 result.Elements.Add(textBindingElement);
                 System.ServiceModel.Channels.HttpTransportBindingElement httpBindingElement = new System.ServiceModel.Channels.HttpTransportBindingElement();
                 httpBindingElement.MaxBufferSize = int.MaxValue;
-                httpBindingElement.MaxReceivedMessageSize = 2147483647;
+                httpBindingElement.MaxReceivedMessageSize = int.MaxValue;
                 result.Elements.Add(httpBindingElement);
                 return result;
             }

@@ -875,7 +875,7 @@ namespace Belnono.BelnonoWebServiceV3 {
         }
         
         /// <summary>
-        /// Both limits are raised to int.MaxValue (2147483647) so large responses and uploads are
+        /// Both limits are raised to int.MaxValue so large responses and uploads are
         /// not rejected at the defaults. For buffered transfer MaxBufferSize must equal
         /// MaxReceivedMessageSize, which is why they are set together.
         /// </summary>
@@ -884,15 +884,13 @@ namespace Belnono.BelnonoWebServiceV3 {
                 // Transport security, as the preset's https address needs.
                 System.ServiceModel.BasicHttpBinding result = new System.ServiceModel.BasicHttpBinding(System.ServiceModel.BasicHttpSecurityMode.Transport);
                 result.MaxBufferSize = int.MaxValue;
-                // This is the same number as int.MaxValue, written as a literal. The two must stay
-                // equal.
-                result.MaxReceivedMessageSize = 2147483647;
+                result.MaxReceivedMessageSize = int.MaxValue;
                 return result;
             }
             if ((endpointConfiguration == BelnonoWebServiceV3Client.EndpointConfiguration.Soap11)) {
                 System.ServiceModel.BasicHttpBinding result = new System.ServiceModel.BasicHttpBinding(System.ServiceModel.BasicHttpSecurityMode.Transport);
                 result.MaxBufferSize = int.MaxValue;
-                result.MaxReceivedMessageSize = 2147483647;
+                result.MaxReceivedMessageSize = int.MaxValue;
                 return result;
             }
             if ((endpointConfiguration == BelnonoWebServiceV3Client.EndpointConfiguration.Soap12)) {
@@ -906,7 +904,7 @@ namespace Belnono.BelnonoWebServiceV3 {
                 // The https transport, as the preset's https address needs.
                 System.ServiceModel.Channels.HttpsTransportBindingElement httpBindingElement = new System.ServiceModel.Channels.HttpsTransportBindingElement();
                 httpBindingElement.MaxBufferSize = int.MaxValue;
-                httpBindingElement.MaxReceivedMessageSize = 2147483647;
+                httpBindingElement.MaxReceivedMessageSize = int.MaxValue;
                 result.Elements.Add(httpBindingElement);
                 return result;
             }

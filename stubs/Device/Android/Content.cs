@@ -377,9 +377,11 @@ namespace Android.OS
 {
     public enum BuildVersionCodes
     {
+        Kitkat = 19,
         Lollipop = 21,
         M = 23,
-        O = 26
+        O = 26,
+        Q = 29
     }
 
     public static class Build
