@@ -92,8 +92,7 @@ namespace Belnono
             var saltBytes = System.Text.Encoding.Unicode.GetBytes("SALT_PLACEHOLDER");
             int iterationCount = 2000;
             int length = 16;
-            var result = PCLCrypto.NetFxCrypto.DeriveBytes.GetBytes(salt, saltBytes, iterationCount, length);
-            return result;
+            return PCLCrypto.NetFxCrypto.DeriveBytes.GetBytes(salt, saltBytes, iterationCount, length);
         }
 
         public static byte[] Encrypt(string data)
@@ -121,17 +120,14 @@ namespace Belnono
             try
             {
                 var key = GetKey();
-                var encryptedBytes = data;
 
                 var algorithm = WinRTCrypto.SymmetricKeyAlgorithmProvider.OpenAlgorithm(SymmetricAlgorithm.AesCbcPkcs7);
 
                 ICryptographicKey symmetricKey = algorithm.CreateSymmetricKey(key);
                 
-                var iv = encryptedBytes[..16];
-                var decryptedBytes = PCLCrypto.WinRTCrypto.CryptographicEngine.Decrypt(symmetricKey, encryptedBytes[16..], iv);
-                var result = System.Text.Encoding.Unicode.GetString(decryptedBytes, 0, decryptedBytes.Length);
-
-                return result;
+                var iv = data[..16];
+                var decryptedBytes = PCLCrypto.WinRTCrypto.CryptographicEngine.Decrypt(symmetricKey, data[16..], iv);
+                return System.Text.Encoding.Unicode.GetString(decryptedBytes, 0, decryptedBytes.Length);
             }
             catch(Exception ex)
             {

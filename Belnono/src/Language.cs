@@ -47,8 +47,7 @@ namespace Belnono
                 // ArgumentOutOfRangeException.
                 var str = jsonStr.Substring(jsonStr.IndexOf("{"));
 
-                var result = JsonConvert.DeserializeObject<Language>(str);
-                return result;
+                return JsonConvert.DeserializeObject<Language>(str);
             }
         }
     }

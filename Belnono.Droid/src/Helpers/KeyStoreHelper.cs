@@ -60,8 +60,6 @@ namespace Belnono.Droid.Helpers
 		{
 			try
 			{
-				var encoding = Encoding.UTF8;
-
 				var privateKey = ((KeyStore.PrivateKeyEntry)KeyStore.GetEntry(KeyStoreAlias, null)).PrivateKey;
 
 				var cipher = GetCipher();
@@ -75,8 +73,7 @@ namespace Belnono.Droid.Helpers
 					values.Add((byte)nextByte);
 				}
 
-				var decryptedText = encoding.GetString(values.ToArray());
-				return decryptedText;
+				return Encoding.UTF8.GetString(values.ToArray());
 			}
 			catch(Exception ex)
 			{
