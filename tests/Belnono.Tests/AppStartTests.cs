@@ -8,7 +8,7 @@ using Xunit;
 
 namespace Belnono.Tests
 {
-    // J7, J8, J26: the app started by the host on a fresh device.
+    // The app started by the host on a fresh device.
     public class AppStartTests
     {
         const string LoginMethodPage = "page file:///android_asset/html/choose_login_method.html";

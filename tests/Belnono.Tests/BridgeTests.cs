@@ -11,7 +11,7 @@ using Xunit;
 
 namespace Belnono.Tests
 {
-    // J14-J16, J18-J21: the web app's bridge (nativeComms and belnono: links) and page hooks, against the server stand-in.
+    // The web app's bridge (nativeComms and belnono: links) and page hooks, against the server stand-in.
     public class BridgeTests
     {
         const string LoginMethodPage = "page file:///android_asset/html/choose_login_method.html";

@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Belnono.Tests
 {
-    // J6: the shared core's helpers, with the settings kept on a fresh device.
+    // The shared core's helpers, with the settings kept on a fresh device.
     public class CoreTests : IDisposable
     {
         readonly string dir = Path.Combine(Path.GetTempPath(), "belnono-core-" + Guid.NewGuid().ToString("N"));

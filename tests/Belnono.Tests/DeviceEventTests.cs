@@ -9,7 +9,7 @@ using Xunit;
 
 namespace Belnono.Tests
 {
-    // J22-J25: what the phone and the world do to the app: shares, pushes, the page's file input, certificate errors.
+    // What the phone and the world do to the app: shares, pushes, the page's file input, certificate errors.
     public class DeviceEventTests
     {
         const string LoginMethodPage = "page file:///android_asset/html/choose_login_method.html";

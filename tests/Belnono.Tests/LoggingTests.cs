@@ -71,7 +71,7 @@ namespace Belnono.Tests
         }
 
         [Fact]
-        public void J1_LoggerHandsEntriesInOrderToEveryOutputAndDisposeWaits()
+        public void LoggerHandsEntriesInOrderToEveryOutputAndDisposeWaits()
         {
             Logger logger = Logger.CreateLogger();
             Probe first = new Probe(), second = new Probe(), removed = new Probe();
@@ -108,7 +108,7 @@ namespace Belnono.Tests
         }
 
         [Fact]
-        public void J2_ConsoleLogOutputWritesWithOrWithoutLineBreak()
+        public void ConsoleLogOutputWritesWithOrWithoutLineBreak()
         {
             TextWriter original = Console.Out;
             StringWriter captured = new StringWriter();
@@ -130,7 +130,7 @@ namespace Belnono.Tests
         }
 
         [Fact]
-        public void J3_FileLogOutputWritesDailyFileInGivenFolder()
+        public void FileLogOutputWritesDailyFileInGivenFolder()
         {
             Logger logger = Logger.CreateLogger();
             logger.AddLogOutput(new FileLogOutput(Path.Combine(dir, "logs")));
@@ -183,7 +183,7 @@ namespace Belnono.Tests
         }
 
         [Fact]
-        public void J4_ListLogOutputKeepsCapacityJoinsAndHandsBackTheLog()
+        public void ListLogOutputKeepsCapacityJoinsAndHandsBackTheLog()
         {
             Logger logger = Logger.CreateLogger();
             ListLogOutput list = new ListLogOutput(2);

@@ -15,7 +15,7 @@ using Xunit;
 
 namespace Belnono.Tests
 {
-    // J5, J9-J13, J17, J27: linking the app to a web app and signing in, against the server stand-in.
+    // Linking the app to a web app and signing in, against the server stand-in.
     public class SignInTests
     {
         const string LoginMethodPage = "page file:///android_asset/html/choose_login_method.html";
